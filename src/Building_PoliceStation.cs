@@ -57,7 +57,7 @@ namespace Evacuation
                             {
                                 if (policeCaller != null && policeCaller.type == Item.invType.PoliceCaller)
                                 {
-                                    Item.PolicePhone call = (Item.PolicePhone)policeCaller;
+                                    Item call = policeCaller;
                                     if (call.active)
                                     {
                                         notifiteePolice = Game1.r.Next(0, POLICESTATION_RESPONSE_EXIT_LIKELIHOOD);

@@ -54,15 +54,15 @@ namespace Evacuation
         {
             if (gamePadState.Buttons.A == ButtonState.Pressed && previousState.Buttons.A != ButtonState.Pressed)
             {
-                changeStateTo = GameState.State.Credits;
+                changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
             }
             if (gamePadState.Buttons.B == ButtonState.Pressed && previousState.Buttons.B != ButtonState.Pressed)
             {
-                changeStateTo = GameState.State.LevelChoice;
+                changeStateTo = (int)Game1.ChangeGameStateTo.LevelMenu;
             }
             if (gamePadState.Buttons.Back == ButtonState.Pressed && previousState.Buttons.Back != ButtonState.Pressed)
             {
-                changeStateTo = GameState.State.LevelChoice;
+                changeStateTo = (int)Game1.ChangeGameStateTo.LevelMenu;
             }
         }
         public override void Draw(Matrix cameraProjectionMatrix, Matrix cameraViewMatrix, SpriteBatch spriteBatch, Rectangle viewportRect, double CameraBoundsBottom, double CameraBoundsLeft, double CameraBoundsRight, double CameraBoundsTop)

@@ -53,27 +53,27 @@ namespace Evacuation
         {
             base.SetAllowedItems();
 
-            allowedItems[(int)ItemNames.POPVAN] = true;
-            allowedItems[(int)ItemNames.REVIVETOWER] = false;
-            allowedItems[(int)ItemNames.SCARECROW] = false;
-            allowedItems[(int)ItemNames.RADAR] = false;
-            allowedItems[(int)ItemNames.PUTARD] = true;
-            allowedItems[(int)ItemNames.BOMBFACTORY] = true;
-            allowedItems[(int)ItemNames.WEAKHOUSE] = false;
-            allowedItems[(int)ItemNames.OILSPILL] = true;
-            allowedItems[(int)ItemNames.OVERSHOOTER] = true;
-            allowedItems[(int)ItemNames.WALLBUILDER] = false;
-            allowedItems[(int)ItemNames.ROADBLOCK] = true;
-            allowedItems[(int)ItemNames.ANTITANKTRAP] = false;
-            allowedItems[(int)ItemNames.BOMB] = false;
-            allowedItems[(int)ItemNames.ZOMBIETANK] = false;
-            allowedItems[(int)ItemNames.BLOCKADE] = false;
-            allowedItems[(int)ItemNames.ZOMBIELAUNCHER] = false;
-            allowedItems[(int)ItemNames.ANTITANKGUN] = false;
-            allowedItems[(int)ItemNames.KEEP] = false;
-            allowedItems[(int)ItemNames.BALLISTA] = false;
-            allowedItems[(int)ItemNames.SODOMIZER] = false;
-            allowedItems[(int)ItemNames.TURTLE] = false;
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = false;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = false;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = false;
+            allowedItems[(int)Item.invType.RoadBlock] = true;
+            allowedItems[(int)Item.invType.Shockwave] = false;
+            allowedItems[(int)Item.invType.SpeedBoost] = false;
+            allowedItems[(int)Item.invType.Stealth] = false;
+            allowedItems[(int)Item.invType.SuperShockwave] = false;
+            allowedItems[(int)Item.invType.TheCure] = false;
+            allowedItems[(int)Item.invType.ZombieOff] = false;
+            allowedItems[(int)Item.invType.RepulsionField] = false;
+            allowedItems[(int)Item.invType.ItemTeleporter] = false;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = false;
             allowedItems[17] = false;
         }
     }

@@ -54,28 +54,28 @@ namespace Evacuation
         public override void SetAllowedItems()
         {
             base.SetAllowedItems();
-            allowedItems[(int)Item.itemIndex.CloudCrushercopterBeacon] = true;
-            allowedItems[(int)Item.itemIndex.SniperPerch] = false;
-            allowedItems[(int)Item.itemIndex.Turret] = true;
-            allowedItems[(int)Item.itemIndex.RocketCar] = false;
-            allowedItems[(int)Item.itemIndex.EggThrowingTurret] = true;
-            allowedItems[(int)Item.itemIndex.Machinegun] = true;
-            allowedItems[(int)Item.itemIndex.Grenade] = true;
-            allowedItems[(int)Item.itemIndex.Truck] = true;
-            allowedItems[(int)Item.itemIndex.Roadblock] = true;
-            allowedItems[(int)Item.itemIndex.SpaceCannonBeacon] = false;
-            allowedItems[(int)Item.itemIndex.Bulldozer] = false;
-            allowedItems[(int)Item.itemIndex.Motorcycle] = false;
-            allowedItems[(int)Item.itemIndex.Cone] = false;
-            allowedItems[(int)Item.itemIndex.Chopper] = false;
-            allowedItems[(int)Item.itemIndex.Sentry] = false;
-            allowedItems[(int)Item.itemIndex.Minefield] = true;
-            allowedItems[(int)Item.itemIndex.Cars] = true;
-            allowedItems[(int)Item.itemIndex.Bullhorn] = true;
-            allowedItems[(int)Item.itemIndex.SpaceBazooka] = true;
-            allowedItems[(int)Item.itemIndex.Clewis] = false;
-            allowedItems[(int)Item.itemIndex.UpgradeCenter] = true;
-            allowedItems[(int)Item.itemIndex.GeigerCounter] = false;
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = false;
+            allowedItems[(int)Item.invType.RoadBlock] = false;
+            allowedItems[(int)Item.invType.Shockwave] = false;
+            allowedItems[(int)Item.invType.SpeedBoost] = false;
+            allowedItems[(int)Item.invType.Stealth] = false;
+            allowedItems[(int)Item.invType.SuperShockwave] = false;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
+            allowedItems[(int)Item.invType.RepulsionField] = true;
+            allowedItems[(int)Item.invType.ItemTeleporter] = true;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = true;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = false;
         }
     }
 }

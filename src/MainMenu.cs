@@ -109,7 +109,7 @@ namespace Evacuation
 
                 if (gamePadState.Buttons.Back == ButtonState.Pressed && previousState.Buttons.Back != ButtonState.Pressed)
                 {
-                    changeStateTo = GameStates.Quit;
+                    changeStateTo = (int)Game1.ChangeGameStateTo.Quit;
                 }
 
 
@@ -148,10 +148,10 @@ namespace Evacuation
                     
                     switch (selectedCategory)
                     {
-                        case 0: changeStateTo = GameStates.CampaignProgress; break;
-                        case 1: changeStateTo = GameStates.LevelSelect; break;
-                        case 3: changeStateTo = GameStates.Options; break;
-                        case 2: changeStateTo = GameStates.PlayerSelect; break;
+                        case 0: changeStateTo = currentPlayer.firstTime ? (int)Game1.ChangeGameStateTo.Tutorial1 : (int)Game1.ChangeGameStateTo.LevelMenu; break;
+                        case 1: changeStateTo = (int)Game1.ChangeGameStateTo.QuickPlay; break;
+                        case 3: changeStateTo = (int)Game1.ChangeGameStateTo.OptionsMenu; break;
+                        case 2: changeStateTo = (int)Game1.ChangeGameStateTo.Profile; break;
                         case 4:
                             {
                                 if (!itemSet.inst1Loaded)
@@ -290,7 +290,7 @@ namespace Evacuation
             {
                 spriteBatch.Draw(overlay, overlayPosition, Color.White);
 
-                Color highlightColor = new Color(255, 255, 255, (byte)highlightAlpha);
+                Color highlightColor = new Color(255, 255, 255, highlightAlpha);
 
                 switch (selectedCategory)
                 {

@@ -33,8 +33,8 @@ namespace Evacuation
         /// </summary>
         public override void HandleInput(GamePadState gamePadState, GamePadState previousState)
         {
-            if (gamePadState.Buttons.A == ButtonState.Pressed && previousState.Buttons.A != ButtonState.Pressed) changeStateTo = (int)levelIDs.JustStarted;
-            if (gamePadState.Buttons.B == ButtonState.Pressed && previousState.Buttons.B != ButtonState.Pressed) changeStateTo = (int)levelIDs.JustStarted;
+            if (gamePadState.Buttons.A == ButtonState.Pressed && previousState.Buttons.A != ButtonState.Pressed) changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
+            if (gamePadState.Buttons.B == ButtonState.Pressed && previousState.Buttons.B != ButtonState.Pressed) changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
         }
 
         public override void Draw(Matrix cameraProjectionMatrix, Matrix cameraViewMatrix, SpriteBatch spriteBatch, Rectangle viewportRect, double CameraBoundsBottom, double CameraBoundsLeft, double CameraBoundsRight, double CameraBoundsTop)

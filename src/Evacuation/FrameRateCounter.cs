@@ -22,18 +22,16 @@ namespace Evacuation
             content.RootDirectory = "Content";
         }
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent()
         {
-            if (loadAllContent)
             {
                 spriteBatch = new SpriteBatch(GraphicsDevice);
                 spriteFont = content.Load<SpriteFont>("Fonts/FPSFont");
             }
         }
 
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent()
         {
-            if (unloadAllContent)
             {
                 content.Unload();
             }

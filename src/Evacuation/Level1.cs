@@ -15,7 +15,7 @@ namespace Evacuation
         {
             base.Load(levelList, player, g);
 
-            levelIndex = (int)GameCollection.levelIDs.Level1;
+            levelIndex = 1;
             numCivilians = 500;
             numPolice = 3;
             numMarines = 0;
@@ -44,28 +44,28 @@ namespace Evacuation
         public override void SetAllowedItems()
         {
             base.SetAllowedItems();
-            allowedItems[(int)GameCollection.types.Fixed_Escort] = false;
-            allowedItems[(int)GameCollection.types.PS_HeavyWeapon_Escort] = false;
-            allowedItems[(int)GameCollection.types.Neighborhood_Disguise] = true;
-            allowedItems[(int)GameCollection.types.Fixed_Station] = false;
-            allowedItems[(int)GameCollection.types.Car] = true;
-            allowedItems[(int)GameCollection.types.Escort] = true;
-            allowedItems[(int)GameCollection.types.PS_HeavyWeapon_Station] = false;
-            allowedItems[(int)GameCollection.types.Fixed_Turret] = false;
-            allowedItems[(int)GameCollection.types.Neighborhood_Spray] = true;
-            allowedItems[(int)GameCollection.types.PS_Escort_Disguise] = false;
-            allowedItems[(int)GameCollection.types.Item] = true;
-            allowedItems[(int)GameCollection.types.Militia] = true;
-            allowedItems[(int)GameCollection.types.Mobile_Detrratant] = false;
-            allowedItems[(int)GameCollection.types.PS_Sirens_Paint] = false;
-            allowedItems[(int)GameCollection.types.Neighborhood_Call] = false;
-            allowedItems[(int)GameCollection.types.PS_Escort_Heavy] = false;
-            allowedItems[(int)GameCollection.types.SquadCar] = true;
-            allowedItems[(int)GameCollection.types.Historical_Marker] = false;
-            allowedItems[(int)GameCollection.types.Fixed_RiotControl] = false;
-            allowedItems[(int)GameCollection.types.Base_Escort] = false;
-            allowedItems[(int)GameCollection.types.Shortcut] = false;
-            allowedItems[(int)GameCollection.types.Nuclear_Decon] = false;
+            allowedItems[(int)Item.invType.BagOfGuns] = false;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = false;
+            allowedItems[(int)Item.invType.PileOfMeat] = false;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = false;
+            allowedItems[(int)Item.invType.RoadBlock] = true;
+            allowedItems[(int)Item.invType.Shockwave] = true;
+            allowedItems[(int)Item.invType.SpeedBoost] = false;
+            allowedItems[(int)Item.invType.Stealth] = false;
+            allowedItems[(int)Item.invType.SuperShockwave] = false;
+            allowedItems[(int)Item.invType.TheCure] = false;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
+            allowedItems[(int)Item.invType.RepulsionField] = false;
+            allowedItems[(int)Item.invType.ItemTeleporter] = false;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = false;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = false;
         }
     }
 }

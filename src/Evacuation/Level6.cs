@@ -88,28 +88,28 @@ namespace Evacuation
         {
             base.SetAllowedItems();
 
-            allowedItems[Item.invType.Tank] = true;
-            allowedItems[Item.invType.Barricade] = false;
-            allowedItems[Item.invType.Gun] = true;
-            allowedItems[Item.invType.Bandage] = false;
-            allowedItems[Item.invType.Keys] = true;
-            allowedItems[Item.invType.Bat] = true;
-            allowedItems[Item.invType.Bottle] = true;
-            allowedItems[Item.invType.NeedleFire] = true;
-            allowedItems[Item.invType.Batteries] = true;
-            allowedItems[Item.invType.BulletFire] = true;
-            allowedItems[Item.invType.Ammo] = false;
-            allowedItems[Item.invType.BulletInca] = false;
-            allowedItems[Item.invType.BulletPoison] = true;
-            allowedItems[Item.invType.NeedleInca] = true;
-            allowedItems[Item.invType.Pipe] = true;
-            allowedItems[Item.invType.WrenchInca] = true;
-            allowedItems[Item.invType.Wrench] = true;
-            allowedItems[Item.invType.Health] = true;
-            allowedItems[Item.invType.MediKit] = true;
-            allowedItems[Item.invType.MolotovCocktail] = true;
-            allowedItems[Item.invType.SpecialAmmo] = true;
-            allowedItems[Item.invType.Stick] = true;
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = true;
+            allowedItems[(int)Item.invType.RoadBlock] = false;
+            allowedItems[(int)Item.invType.Shockwave] = false;
+            allowedItems[(int)Item.invType.SpeedBoost] = true;
+            allowedItems[(int)Item.invType.Stealth] = true;
+            allowedItems[(int)Item.invType.SuperShockwave] = true;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
+            allowedItems[(int)Item.invType.RepulsionField] = true;
+            allowedItems[(int)Item.invType.ItemTeleporter] = true;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = true;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = true;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = true;
         }
     }
 }

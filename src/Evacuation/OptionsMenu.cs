@@ -108,8 +108,8 @@ namespace Evacuation
         public override void HandleInput(GamePadState gamePadState, GamePadState previousState)
         {
             //Return to the title screen
-            if (gamePadState.Buttons.Back == ButtonState.Pressed && previousState.Buttons.Back != ButtonState.Pressed) changeStateTo = (int)levelIDs.JustStarted;
-            if (gamePadState.Buttons.B == ButtonState.Pressed && previousState.Buttons.B != ButtonState.Pressed) changeStateTo = (int)levelIDs.JustStarted;
+            if (gamePadState.Buttons.Back == ButtonState.Pressed && previousState.Buttons.Back != ButtonState.Pressed) changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
+            if (gamePadState.Buttons.B == ButtonState.Pressed && previousState.Buttons.B != ButtonState.Pressed) changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
             
             //Move selection DOWN on every consecutive delay
             if ((gamePadState.DPad.Down == ButtonState.Pressed || (gamePadState.ThumbSticks.Left.Y < -0.2f && Math.Abs(gamePadState.ThumbSticks.Left.Y) > Math.Abs(gamePadState.ThumbSticks.Left.X))) && delay == 0)
@@ -210,7 +210,7 @@ namespace Evacuation
         public override void Draw(Matrix cameraProjectionMatrix, Matrix cameraViewMatrix, SpriteBatch spriteBatch, Rectangle viewportRect, double CameraBoundsBottom, double CameraBoundsLeft, double CameraBoundsRight, double CameraBoundsTop)
         {
             //Set transparency value for highlight
-            Color calibratedHighlight = new Color(255, 255, 255, (byte)highlightAlpha);
+            Color calibratedHighlight = new Color(255, 255, 255, highlightAlpha);
             
             spriteBatch.Draw(background, viewportRect, Color.White);
             spriteBatch.Draw(overlay, overlayPosition, Color.White);

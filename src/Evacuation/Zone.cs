@@ -40,6 +40,7 @@ namespace Evacuation
 
         //Adjacency List only contains Zone where we can travel between the zones without passing through any other zones
         public List<Zone> adjacency = new List<Zone>();
+        public List<Zone> blockedAdjacency = new List<Zone>();
 
 
 

@@ -51,23 +51,23 @@ namespace Evacuation
         public override void SetAllowedItems()
         {
             base.SetAllowedItems();
-            allowedItems[(int)Inventory.MilitaryItems.Vigilante] = true;
-            allowedItems[(int)Inventory.MilitaryItems.Ambulance] = true;
-            allowedItems[(int)Inventory.MilitaryItems.LightingStrikeReady] = true;
-            allowedItems[(int)Inventory.MilitaryItems.ZombieBomb] = false;
-            allowedItems[(int)Inventory.MilitaryItems.LightSwitch] = true;
-            allowedItems[(int)Inventory.MilitaryItems.WallSwitch] = true;
-            allowedItems[(int)Inventory.MilitaryItems.Roadblock] = true;
-            allowedItems[(int)Inventory.MilitaryItems.IceCreamTruck] = true;
-            allowedItems[(int)Inventory.MilitaryItems.Bullhorn] = true;
-            allowedItems[(int)Inventory.MilitaryItems.StealthField] = true;
-            allowedItems[(int)Inventory.MilitaryItems.PoliceCar] = false;
-            allowedItems[(int)Inventory.MilitaryItems.Cure] = true;
-            allowedItems[(int)Inventory.MilitaryItems.CreateNewsSwarm] = true;
-            allowedItems[(int)Inventory.MilitaryItems.Carepackage] = true;
-            allowedItems[(int)Inventory.MilitaryItems.Machinegunturret] = true;
-            allowedItems[(int)Inventory.MilitaryItems.PoliceRadio] = true;
-            allowedItems[(int)Inventory.MilitaryItems.MeatBait] = true;
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = true;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = true;
+            allowedItems[(int)Item.invType.RoadBlock] = false;
+            allowedItems[(int)Item.invType.Shockwave] = true;
+            allowedItems[(int)Item.invType.SpeedBoost] = true;
+            allowedItems[(int)Item.invType.Stealth] = true;
+            allowedItems[(int)Item.invType.SuperShockwave] = true;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
         }
     }
 }

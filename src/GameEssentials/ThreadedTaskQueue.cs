@@ -155,6 +155,7 @@ namespace Evacuation
             if (index < 0)
                 throw new Exception("Could not determine index of current thread in a ThreadedTaskQueue.");
 
+#if XBOX
             //Set thread affinities
             //Try to use all the different cores. Assumes a 6 core machine.
             switch (index % 3)
@@ -169,6 +170,7 @@ namespace Evacuation
                     Thread.CurrentThread.SetProcessorAffinity(5);
                     break;
             }
+#endif
 
             ProcessTasks(false);
         }

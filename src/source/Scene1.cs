@@ -43,28 +43,28 @@ namespace Evacuation
 		public override void SetAllowedItems()
 		{
 			base.SetAllowedItems();
-			allowedItems[(int)Item.invType.AirStrike] = false;
-			allowedItems[(int)Item.invType.Turret] = false;
-			allowedItems[(int)Item.invType.Billboard] = true;
-			allowedItems[(int)Item.invType.Vehicle] = false;
+			allowedItems[(int)Item.invType.BagOfGuns] = false;
+			allowedItems[(int)Item.invType.Barrier] = false;
+			allowedItems[(int)Item.invType.Shockwave] = true;
+			allowedItems[(int)Item.invType.Catalyst] = false;
 			allowedItems[(int)Item.invType.ZombieOff] = true;
-			allowedItems[(int)Item.invType.HumanOff] = true;
-			allowedItems[(int)Item.invType.ZombieRun] = true;
-			allowedItems[(int)Item.invType.HumanRun] = true;
-			allowedItems[(int)Item.invType.SpikeStrips] = true;
-			allowedItems[(int)Item.invType.Gasoline] = false;
-			allowedItems[(int)Item.invType.Repair] = false;
+			allowedItems[(int)Item.invType.ItemPickup] = true;
+			allowedItems[(int)Item.invType.LightTurret] = true;
+			allowedItems[(int)Item.invType.SpeedBoost] = true;
+			allowedItems[(int)Item.invType.PoliceCaller] = true;
+			allowedItems[(int)Item.invType.Reinforcements] = false;
+			allowedItems[(int)Item.invType.RoadBlock] = false;
 			allowedItems[(int)Item.invType.Bullhorn] = true;
 			allowedItems[(int)Item.invType.PileOfMeat] = true;
-			allowedItems[(int)Item.invType.Precious] = false;
-			allowedItems[(int)Item.invType.SomberZombie] = false;
-			allowedItems[(int)Item.invType.Pacify] = false;
-			allowedItems[(int)Item.invType.BombStrike] = true;
-			allowedItems[(int)Item.invType.M249] = false;
-			allowedItems[(int)Item.invType.Shotgun] = false;
-			allowedItems[(int)Item.invType.IceCreamTruck] = true;
-			allowedItems[(int)Item.invType.MeatTruck] = false;
-			allowedItems[(int)Item.invType.Ravager] = true;
+			allowedItems[(int)Item.invType.Stealth] = false;
+			allowedItems[(int)Item.invType.SuperShockwave] = false;
+			allowedItems[(int)Item.invType.TheCure] = false;
+			allowedItems[(int)Item.invType.Empty] = true;
+			allowedItems[(int)Item.invType.RepulsionField] = false;
+			allowedItems[(int)Item.invType.ItemTeleporter] = false;
+			allowedItems[(int)Item.invType.HumanSpeedBooster] = true;
+			allowedItems[(int)Item.invType.RateOfFireBooster] = false;
+			allowedItems[(int)Item.invType.SelfDefenseCannon] = true;
 		}
 	}
 }

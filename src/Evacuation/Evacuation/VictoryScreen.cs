@@ -318,7 +318,7 @@ namespace Evacuation
 
         private void DrawHighlight(SpriteBatch spriteBatch)
         {
-            Color selectHighlight = new Color(255, 255, 255, (byte) highlightAlpha);
+            Color selectHighlight = new Color(255, 255, 255, highlightAlpha);
 
             if (selectedCategory == 0)
             {

@@ -38,12 +38,12 @@ namespace Evacuation
         {
             base.Update(gameTime, environmentManager, itemSet);
 
-            if (health == charStatus.Dying)
+            if (health == status.Dying)
             {
                 Dying(environmentManager);
             }
 
-            else if (health == charStatus.Alive)
+            else if (health == status.Alive)
             {
                 CheckZone(environmentManager);
 
@@ -97,7 +97,7 @@ namespace Evacuation
 
                         if (awareness == awarenessLevel.Clueless)
                         {
-                            for (int u = 0; u < environmentManager.allPCs.Count; u++)
+                            for (int u = 0; u < environmentManager.allPCs.Length; u++)
                             {
                                 PC player = (PC)environmentManager.allPCs[u];
                                 if (player != null)
@@ -194,7 +194,7 @@ namespace Evacuation
                         {
                             if (awareness == awarenessLevel.Clueless)
                             {
-                                for (int u = 0; u < environmentManager.allPCs.Count; u++)
+                                for (int u = 0; u < environmentManager.allPCs.Length; u++)
                                 {
                                     PC player = (PC)environmentManager.allPCs[u];
                                     if (player != null)

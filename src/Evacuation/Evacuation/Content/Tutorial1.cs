@@ -198,28 +198,28 @@ namespace Evacuation
         public override void SetAllowedItems()
         {
             base.SetAllowedItems();
-            allowedItems[(int)Item.invType.Airdrop] = false;
-            allowedItems[(int)Item.invType.Armor] = true;
-            allowedItems[(int)Item.invType.Ammo] = true;
-            allowedItems[(int)Item.invType.Autoaim] = false;
-            allowedItems[(int)Item.invType.Body] = true;
-            allowedItems[(int)Item.invType.Barracks] = true;
+            allowedItems[(int)Item.invType.BagOfGuns] = false;
+            allowedItems[(int)Item.invType.Barrier] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
             allowedItems[(int)Item.invType.Bullhorn] = true;
-            allowedItems[(int)Item.invType.Drone] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
             allowedItems[(int)Item.invType.Empty] = true;
-            allowedItems[(int)Item.invType.Food] = false;
-            allowedItems[(int)Item.invType.Jeep] = false;
-            allowedItems[(int)Item.invType.Lure] = true;
-            allowedItems[(int)Item.invType.Medkit] = false;
-            allowedItems[(int)Item.invType.Mine] = false;
-            allowedItems[(int)Item.invType.MissileTurret] = false;
-            allowedItems[(int)Item.invType.Noone] = false;
+            allowedItems[(int)Item.invType.Reinforcements] = false;
+            allowedItems[(int)Item.invType.RoadBlock] = false;
+            allowedItems[(int)Item.invType.Shockwave] = true;
+            allowedItems[(int)Item.invType.SpeedBoost] = false;
+            allowedItems[(int)Item.invType.Stealth] = false;
+            allowedItems[(int)Item.invType.SuperShockwave] = false;
+            allowedItems[(int)Item.invType.TheCure] = false;
             allowedItems[(int)Item.invType.PoliceCaller] = true;
-            allowedItems[(int)Item.invType.Porta] = false;
-            allowedItems[(int)Item.invType.Sentry] = false;
-            allowedItems[(int)Item.invType.Sniper] = false;
-            allowedItems[(int)Item.invType.StickyGrenade] = false;
-            allowedItems[(int)Item.invType.Targetter] = false;
+            allowedItems[(int)Item.invType.RepulsionField] = false;
+            allowedItems[(int)Item.invType.ItemTeleporter] = false;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = false;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = false;
         }
         
         //Adds a new spawn point for an item at a particular position.
@@ -683,7 +683,7 @@ namespace Evacuation
                                 if (evacuated >= 410)
                                 {
                                     environmentManager.currentPopUp = new PopUpScreen(tutorialVictory);
-                                    currentPlayer.commendationList[(int)Game1.Commendation.TutorialVictory] = true;
+                                    currentPlayer.commendationList[(int)Game1.SaveGameData.CommendationsList.TopOfClass] = true;
                                     progression = (int)stage.Victory;
                                 }
                                 else

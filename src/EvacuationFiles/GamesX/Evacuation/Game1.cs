@@ -83,6 +83,9 @@ namespace Evacuation
 
             graphics.PreferredBackBufferWidth = ScreenWidth;
             graphics.PreferredBackBufferHeight = ScreenHeight;
+
+            //So we can draw patterned planes on the levels
+            graphics.GraphicsProfile = GraphicsProfile.Reach;
         }
 
         /// <summary>
@@ -95,9 +98,6 @@ namespace Evacuation
         {
             Guide.SimulateTrialMode = false;
 
-            //So we can draw patterned planes on the levels
-            graphics.MinimumVertexShaderProfile = Microsoft.Xna.Framework.Graphics.ShaderProfile.VS_2_0;
-            
             Components.Add(new GamerServicesComponent(this));
             base.Initialize();
         }
@@ -389,7 +389,7 @@ namespace Evacuation
                     case (int)ChangeGameStateTo.PlaySundale:
                         startedLoadingScreen = false;
                         activeGame = null;
-                        activeGame = new Level4();
+                        activeGame = new PlayDemo();
                         activeGame.loadingScreenHint = tempLoadingScreenHint;
                         activeGame.loadingScreenImage = tempLoadingScreenImage;
                         activeGame.SetFont(mediumFont);
@@ -515,7 +515,7 @@ namespace Evacuation
                     case (int)ChangeGameStateTo.PlayTheris:
                         startedLoadingScreen = false;
                         activeGame = null;
-                        activeGame = new Level15();
+                        activeGame = new Level10();
                         activeGame.loadingScreenHint = tempLoadingScreenHint;
                         activeGame.loadingScreenImage = tempLoadingScreenImage;
                         activeGame.SetFont(mediumFont);
@@ -887,9 +887,8 @@ namespace Evacuation
             GraphicsDevice.Clear(Color.Black);
 
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
-            GraphicsDevice.RenderState.DepthBufferEnable = true;
-            GraphicsDevice.RenderState.DepthBufferWriteEnable = true;
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+            GraphicsDevice.DepthStencilState = DepthStencilState.Default;
             if (introState == IntroScreens.Done)
             {
                 activeGame.Draw(cameraProjectionMatrix, cameraViewMatrix, spriteBatch, viewportRect, CameraBoundsBottom, CameraBoundsLeft, CameraBoundsRight, CameraBoundsTop);
@@ -968,7 +967,7 @@ namespace Evacuation
             return tempSave;
         }
 
-        public void ResetPlayer()
+        public SaveGameData ResetPlayer()
         {
             if (profileSignedIn != null)
             {
@@ -1009,6 +1008,8 @@ namespace Evacuation
             currentPlayer.Music_Volume = 0.2f;
             currentPlayer.LevelsUnlocked[0] = true;//Set first Demo Chapter to be always unlocked
             currentPlayer.firstTime = false;
+
+            return currentPlayer;
         }
 
         public void SaveGame()

@@ -48,28 +48,28 @@ namespace Evacuation
         public override void SetAllowedItems()
         {
             base.SetAllowedItems();
-            allowedItems[(int)ObjectType.FoodType] = true;
-            allowedItems[(int)ObjectType.TreeType] = false;
-            allowedItems[(int)ObjectType.ShelterType] = true;
-            allowedItems[(int)ObjectType.MedicType] = false;
-            allowedItems[(int)ObjectType.BeaconType] = true;
-            allowedItems[(int)ObjectType.WeaponType] = true;
-            allowedItems[(int)ObjectType.PickupType] = true;
-            allowedItems[(int)ObjectType.DoorType] = true;
-            allowedItems[(int)ObjectType.ActorSpawnType] = true;
-            allowedItems[(int)ObjectType.ApartmentType] = true;
-            allowedItems[(int)ObjectType.TeleportType] = true;
-            allowedItems[(int)ObjectType.RavagerType] = false;
-            allowedItems[(int)ObjectType.RavagerSpawnType] = true;
-            allowedItems[(int)ObjectType.PoliceStationType] = false;
-            allowedItems[(int)ObjectType.PoliceStationSpawnType] = true;
-            allowedItems[(int)ObjectType.FireTruckType] = true;
-            allowedItems[(int)ObjectType.FireTruckSpawnType] = false;
-            allowedItems[(int)ObjectType.FrigateType] = true;
-            allowedItems[(int)ObjectType.MarineType] = false;
-            allowedItems[(int)ObjectType.MarineSpawnType] = true;
-            allowedItems[(int)ObjectType.TriggerableType] = false;
-            allowedItems[(int)ObjectType.FireType] = true;
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = true;
+            allowedItems[(int)Item.invType.RoadBlock] = true;
+            allowedItems[(int)Item.invType.Shockwave] = false;
+            allowedItems[(int)Item.invType.SpeedBoost] = true;
+            allowedItems[(int)Item.invType.Stealth] = false;
+            allowedItems[(int)Item.invType.SuperShockwave] = true;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = false;
+            allowedItems[(int)Item.invType.RepulsionField] = true;
+            allowedItems[(int)Item.invType.ItemTeleporter] = false;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = true;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = false;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = true;
         }
     }
 }
