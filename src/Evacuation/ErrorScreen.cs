@@ -16,9 +16,9 @@ namespace Evacuation
         //Load error screen
         public override void Load(LevelsManager levelList, Game1.SaveGameData player, Game1 g)
         {
-            errorScreen = LevelContent.Load<Texture2D>(@"Splashscreens\UnderConstruction");
-
             base.Load(levelList, player, g);
+
+            errorScreen = LevelContent.Load<Texture2D>(@"Splashscreens\UnderConstruction");
         }
 
         /// <summary>

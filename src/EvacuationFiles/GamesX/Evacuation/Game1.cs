@@ -155,15 +155,11 @@ namespace Evacuation
         private void Load4()
         {
             itemSet.LoadItemAndVehicleModels();
-
-            introState = IntroScreens.Fifth;
         }
 
         private void Load5()
         {
             itemSet.InitializeInstances(GraphicsDevice);
-
-            introState = IntroScreens.Sixth;
         }
 
         private void Load6()
@@ -623,6 +619,7 @@ namespace Evacuation
             if (introState == IntroScreens.Done)
             {
                 GamePadState state = GamePad.GetState(controllerNumber);
+                engine.Update();
                 ChangeGameState();
                 CameraControls(state, previousState);
                 CameraUpdate();
@@ -739,6 +736,7 @@ namespace Evacuation
                         Load10();
                         break;
                 }
+                introState++; //each intro step runs once, in order, whatever the frame timing
             }
 
 
@@ -901,32 +899,6 @@ namespace Evacuation
             }
             spriteBatch.End();
             base.Draw(gameTime); //so we draw whats left, up top a bit
-
-            if (introState != IntroScreens.Done)
-            {//intro screen stuff
-                if (introState == IntroScreens.First)
-                    introState = IntroScreens.Second;
-                else if (introState == IntroScreens.Second)
-                    introState = IntroScreens.Third;
-                else if (introState == IntroScreens.Third)
-                    introState = IntroScreens.Fourth;
-                else if (introState == IntroScreens.Fourth)
-                    introState = IntroScreens.Fifth;
-                else if (introState == IntroScreens.Fifth)
-                {
-
-                }
-                else if (introState == IntroScreens.Sixth)
-                    introState = IntroScreens.Seventh;
-                else if (introState == IntroScreens.Seventh)
-                    introState = IntroScreens.Eighth;
-                else if (introState == IntroScreens.Eighth)
-                    introState = IntroScreens.Ninth;
-                else if (introState == IntroScreens.Ninth)
-                    introState = IntroScreens.Tenth;
-                else if (introState == IntroScreens.Tenth)
-                    introState = IntroScreens.Done;
-            }
         }
 
         #region profiles and saving
