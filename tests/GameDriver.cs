@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Xml.Serialization;
 using Evacuation;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -43,6 +44,7 @@ public sealed class GameDriver : IDisposable
         SaveFolder = saveFolder ?? Directory.CreateTempSubdirectory("evacuation").FullName;
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", SaveFolder);
         Game.IsFixedTimeStep = false;
+        Game.InactiveSleepTime = TimeSpan.Zero;
         object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game);
         pumpEvents = (Action)Delegate.CreateDelegate(typeof(Action), platform, "SdlRunLoop");
         Frames(1);
@@ -58,18 +60,41 @@ public sealed class GameDriver : IDisposable
         }
     }
 
+    /// <summary>Where the game saves the profile of this machine's gamer.</summary>
+    public string ProfileFile => Path.Combine(SaveFolder, "Evacuation", Environment.UserName + "_PlayerProfile.sav");
+
+    /// <summary>Saves a profile as the game does, for the game to load at Press Start.</summary>
+    public void WriteProfile(Game1.SaveGameData profile)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(ProfileFile));
+        using (FileStream file = File.Create(ProfileFile))
+            new XmlSerializer(typeof(Game1.SaveGameData)).Serialize(file, profile);
+    }
+
+    public Game1.SaveGameData ReadProfile()
+    {
+        using (FileStream file = File.OpenRead(ProfileFile))
+            return (Game1.SaveGameData)new XmlSerializer(typeof(Game1.SaveGameData)).Deserialize(file);
+    }
+
     /// <summary>The screen the game runs now (Game1's activeGame).</summary>
     public GameState Screen => (GameState)Field("activeGame");
 
     public object Field(string name) => typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Game);
 
+    /// <summary>Runs frames; only the last one is drawn, as drawing in software is slow.</summary>
     public void Frames(int count)
     {
         for (int i = 0; i < count; i++)
-        {
-            pumpEvents();
-            Game.RunOneFrame();
-        }
+            Frame(i == count - 1);
+    }
+
+    void Frame(bool draw)
+    {
+        if (!draw)
+            Game.SuppressDraw();
+        pumpEvents();
+        Game.RunOneFrame();
     }
 
     /// <summary>Runs frames until the intro is done and the screen is a T, and returns it.</summary>
@@ -97,6 +122,25 @@ public sealed class GameDriver : IDisposable
         Frames(2);
         SDL_JoystickSetVirtualAxis(pads[pad], axis, short.MinValue);
         Frames(3);
+    }
+
+    /// <summary>Walks the active character to (x, z) with the left stick, as a player steers it.</summary>
+    public void WalkTo(float x, float z, int maxFrames = 1000)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            Microsoft.Xna.Framework.Vector3 position = Screen.activePC.position;
+            var way = new Microsoft.Xna.Framework.Vector2(x - position.X, z - position.Z);
+            if (way.Length() < 1)
+                break;
+            way.Normalize();
+            SDL_JoystickSetVirtualAxis(pads[0], 0, (short)(way.X * short.MaxValue));
+            SDL_JoystickSetVirtualAxis(pads[0], 1, (short)(way.Y * short.MaxValue)); // SDL's Y grows downwards, as Z does
+            Frame(false);
+        }
+        SDL_JoystickSetVirtualAxis(pads[0], 0, 0);
+        SDL_JoystickSetVirtualAxis(pads[0], 1, 0);
+        Frames(1);
     }
 
     /// <summary>From the start to the main menu, with Start on pad 0.</summary>

@@ -27,13 +27,13 @@ public class MenuTests
         driver.RunUntil<OptionsMenu>(5);
         driver.Press(Buttons.B);
         driver.RunUntil<MainMenu>(5);
-        File.Delete(Path.Combine(driver.SaveFolder, "Evacuation", System.Environment.UserName + "_PlayerProfile.sav"));
+        File.Delete(driver.ProfileFile);
         bool exited = false;
         driver.Game.Exiting += (sender, args) => exited = true;
         driver.Press(Buttons.Back);
 
         Assert.True(exited);
-        Assert.True(File.Exists(Path.Combine(driver.SaveFolder, "Evacuation", System.Environment.UserName + "_PlayerProfile.sav")));
+        Assert.True(File.Exists(driver.ProfileFile));
     }
 
     [Fact]

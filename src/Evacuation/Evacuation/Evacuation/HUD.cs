@@ -238,14 +238,14 @@ namespace Evacuation
             }
 
             //non active pcs
-            DrawMinimapItem(environmentManager.itemSet.P3MiniMap, spriteBatch, environmentManager.allPCs[0].position);
+            DrawMinimapItem(environmentManager.itemSet.P0MiniMap, spriteBatch, environmentManager.allPCs[0].position);
             if (environmentManager.allPCs[1] != null)
             {
-                DrawMinimapItem(environmentManager.itemSet.P3MiniMap, spriteBatch, environmentManager.allPCs[1].position);
+                DrawMinimapItem(environmentManager.itemSet.P1MiniMap, spriteBatch, environmentManager.allPCs[1].position);
             }
             if (environmentManager.allPCs[2] != null)
             {
-                DrawMinimapItem(environmentManager.itemSet.P3MiniMap, spriteBatch, environmentManager.allPCs[2].position);
+                DrawMinimapItem(environmentManager.itemSet.P2MiniMap, spriteBatch, environmentManager.allPCs[2].position);
             }
 
             if (environmentManager.allPCs[3] != null)
