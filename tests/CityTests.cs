@@ -8,7 +8,7 @@ using Xunit;
 public class CityTests
 {
     /// <summary>A profile that has been through the tutorial, so that Campaign opens the level menu.</summary>
-    static GameDriver StartWithProfile(System.Func<Game1.SaveGameData, Game1.SaveGameData> change = null)
+    internal static GameDriver StartWithProfile(System.Func<Game1.SaveGameData, Game1.SaveGameData> change = null)
     {
         var driver = new GameDriver();
         Game1.SaveGameData profile = driver.Game.CreateNewProfile(System.Environment.UserName);

@@ -105,12 +105,12 @@ public sealed class GameDriver : IDisposable
         return Assert.IsType<T>(Screen);
     }
 
-    /// <summary>Holds a button of a pad down for two frames, then lets it go for a few.</summary>
-    public void Press(Buttons button, int pad = 0, int framesAfter = 3)
+    /// <summary>Holds a button of a pad down for two frames (or as many as asked), then lets it go for a few.</summary>
+    public void Press(Buttons button, int pad = 0, int framesAfter = 3, int holdFrames = 2)
     {
         int index = Array.IndexOf(ButtonOrder, button);
         SDL_JoystickSetVirtualButton(pads[pad], index, 1);
-        Frames(2);
+        Frames(holdFrames);
         SDL_JoystickSetVirtualButton(pads[pad], index, 0);
         Frames(framesAfter);
     }
