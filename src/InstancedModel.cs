@@ -46,7 +46,7 @@ namespace Evacuation
         /// <param name="projection">Camera projection matrix</param>
         public void DrawInstances(Matrix[] instanceTransforms, Matrix view, Matrix projection)
         {
-            if (instanceTransforms == null || instanceTransforms.Length == 0)
+            if (instanceTransforms.Length == 0)
                 return;
 
             foreach (ModelMesh mesh in model.Meshes)
@@ -78,13 +78,6 @@ namespace Evacuation
     /// </summary>
     public class InstancedModelReader : ContentTypeReader<InstancedModel>
     {
-        /// <summary>
-        /// Public parameterless constructor: MonoGame creates the reader by reflection.
-        /// </summary>
-        public InstancedModelReader()
-        {
-        }
-
         /// <summary>
         /// Reads the Model and wraps it in an InstancedModel.
         /// </summary>
