@@ -124,6 +124,24 @@ public sealed class GameDriver : IDisposable
         Frames(3);
     }
 
+    /// <summary>Holds a trigger (axis 4 left, 5 right) down, or lets it go, until told otherwise.</summary>
+    public void HoldTrigger(int axis, bool down, int pad = 0)
+    {
+        SDL_JoystickSetVirtualAxis(pads[pad], axis, down ? short.MaxValue : short.MinValue);
+        Frames(1);
+    }
+
+    /// <summary>Holds the left stick at (x, y), y up as the game reads it, for some frames, then lets it go.</summary>
+    public void Stick(float x, float y, int frames, int pad = 0)
+    {
+        SDL_JoystickSetVirtualAxis(pads[pad], 0, (short)(x * short.MaxValue));
+        SDL_JoystickSetVirtualAxis(pads[pad], 1, (short)(-y * short.MaxValue));
+        Frames(frames);
+        SDL_JoystickSetVirtualAxis(pads[pad], 0, 0);
+        SDL_JoystickSetVirtualAxis(pads[pad], 1, 0);
+        Frames(1);
+    }
+
     /// <summary>Walks the active character to (x, z) with the left stick, as a player steers it.</summary>
     public void WalkTo(float x, float z, int maxFrames = 1000)
     {
