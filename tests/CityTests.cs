@@ -30,7 +30,7 @@ public class CityTests
     }
 
     /// <summary>From the main menu to the first city's play, past its loading screen and intro zoom.</summary>
-    static Level1 PlayNewEsterbrook(GameDriver driver)
+    internal static Level1 PlayNewEsterbrook(GameDriver driver)
     {
         Level1 city = OpenNewEsterbrook(driver);
         driver.Press(Buttons.A);
@@ -39,7 +39,7 @@ public class CityTests
         return city;
     }
 
-    static void ClosePopUps(GameDriver driver, GameState city)
+    internal static void ClosePopUps(GameDriver driver, GameState city)
     {
         while (city.status == GameState.StatusType.PopUpPause)
             driver.Press(Buttons.A, framesAfter: 25);
