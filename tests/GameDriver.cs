@@ -165,6 +165,8 @@ public sealed class GameDriver : IDisposable
     public MainMenu ToMainMenu()
     {
         RunUntil<PressStart>();
+        Game1.r = new Random(1); // the same cities and crowds on every run
+        Character.r2 = new Random(2);
         Press(Buttons.Start);
         return RunUntil<MainMenu>();
     }
