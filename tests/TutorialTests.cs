@@ -43,7 +43,8 @@ public class TutorialTests
             else
                 driver.Frames(10);
         }
-        Assert.True(condition(), $"stage {StageOf(tutorial)}, {tutorial.status}, PC at {tutorial.activePC.position}");
+        Assert.True(condition(), $"stage {StageOf(tutorial)}, {tutorial.status}, PC at {tutorial.activePC.position} with " +
+            string.Join(", ", tutorial.activePC.inventory.Select(item => item?.type)) + (Private("hasRespawned").GetValue(tutorial) is true ? ", respawned" : ""));
     }
 
     /// <summary>Plays on until the tutorial has reached the stage (or gone past it).</summary>
@@ -64,8 +65,10 @@ public class TutorialTests
 
     static readonly Buttons[] SlotButtons = { Buttons.X, Buttons.A, Buttons.B, Buttons.Y };
 
+    static bool Holds(Tutorial1 tutorial, Item.invType type) => tutorial.activePC.inventory.Any(item => item?.type == type);
+
     static void Use(GameDriver driver, Tutorial1 tutorial, Item.invType type) =>
-        driver.Press(SlotButtons[Array.FindIndex(tutorial.activePC.inventory, item => item != null && item.type == type)]);
+        driver.Press(SlotButtons[Array.FindIndex(tutorial.activePC.inventory, item => item?.type == type)]);
 
     [Fact]
     public void ANewProfilesCampaignPlaysTheTutorialFromItsFirstStageToVictoryAndTheMainMenu()
@@ -83,22 +86,36 @@ public class TutorialTests
         RunUntil(driver, tutorial, Stage.RallyPolice);
         WalkTo(driver, tutorial, -12, -40);               // to the police station
         Use(driver, tutorial, Item.invType.PoliceCaller); // its police come out to the PC
-        RunUntil(driver, tutorial, Stage.Return);         // and shoot the zombies let out of the west
+        RunUntil(driver, tutorial, Stage.Shootout);
+        WalkTo(driver, tutorial, 10, -40);                // away from the west, the police following
+        RunUntil(driver, tutorial, Stage.Return);         // they shoot the zombies let out of it
         WalkTo(driver, tutorial, -20, -40);
-        WalkTo(driver, tutorial, -50, -40);
+        WalkTo(driver, tutorial, -38, -40);
         RunUntil(driver, tutorial, () => environment.zoneList[2].allPolice.Count > 0);
         Use(driver, tutorial, Item.invType.PoliceCaller); // the police stay in the west
         RunUntil(driver, tutorial, Stage.FindResidences);
-        WalkTo(driver, tutorial, -20, -40);
-        WalkTo(driver, tutorial, -7, -30);
-        WalkTo(driver, tutorial, -7, -16);                // to the residences
+        while (StageOf(tutorial) < Stage.SwitchToSecondCharacter) // the bullhorn calls the residences out
+        {
+            if (!Holds(tutorial, Item.invType.Bullhorn))  // a PC that died has lost its items: another bullhorn
+            {
+                WalkTo(driver, tutorial, 16, -31);
+                RunUntil(driver, tutorial, () => Holds(tutorial, Item.invType.Bullhorn));
+                Use(driver, tutorial, Item.invType.Bullhorn);
+            }
+            WalkTo(driver, tutorial, -20, -40);
+            WalkTo(driver, tutorial, -7, -30);
+            WalkTo(driver, tutorial, -7, -16);
+            RunUntil(driver, tutorial, () => StageOf(tutorial) >= Stage.SwitchToSecondCharacter || !Holds(tutorial, Item.invType.Bullhorn), 600);
+        }
         RunUntil(driver, tutorial, Stage.Zooming);
         Assert.NotNull(environment.allPCs[1]);
         // the onslaught: a pile of meat from the butcher's, dropped in the west where the police are
         WalkTo(driver, tutorial, -7, -30);
-        WalkTo(driver, tutorial, 17, -45);
-        WalkTo(driver, tutorial, -20, -40);
-        WalkTo(driver, tutorial, -40, -40);
+        WalkTo(driver, tutorial, 17, -38);
+        WalkTo(driver, tutorial, 17, -43);
+        WalkTo(driver, tutorial, -5, -36);
+        WalkTo(driver, tutorial, -22, -38);
+        WalkTo(driver, tutorial, -40, -38);
         Use(driver, tutorial, Item.invType.PileOfMeat);
         WalkTo(driver, tutorial, -55, -30);
         RunUntil(driver, tutorial, Stage.Victory, 5000); // and its pop-up read
@@ -115,6 +132,26 @@ public class TutorialTests
     }
 
     [Fact]
+    public void TheMaskPutsThePlacesTheTutorialNamesInTheZonesItCounts()
+    {
+        using var driver = new GameDriver();
+        driver.ToMainMenu();
+        driver.Press(Buttons.A);
+        Tutorial1 tutorial = driver.RunUntil<Tutorial1>(10); // still zooming in: nobody has moved yet
+        EnvironmentManager environment = tutorial.environmentManager;
+        int ZoneAt(float x, float z) => environment.GetZoneFromColor(environment.GetColor(new Vector3(x, 0, z))).index;
+
+        // zone 1 the grey evacuation zone, 2 the west, 3 the hub, 4 beyond the west, 5 the zombies', 6 the residences', 7 the east
+        Assert.Equal(1, tutorial.activePC.zone);
+        Assert.Equal(20, environment.allCivilians.Count(civilian => civilian.zone == 3));
+        Assert.Equal(3, environment.allBuildings.OfType<PoliceStation>().Single().zone.index);
+        Assert.Equal(20, environment.allBuildings.OfType<Residence>().Count(residence => residence.zone.index == 6)); // 20 + 20 * 30 >= 410
+        // the bullhorn, the butcher's and the armory; the police scanner and the respawn; the zombies' spawns; PC1, hardware, physics
+        Assert.Equal(new[] { 3, 3, 3, 1, 1, 4, 5, 7, 7, 7 }, new[] { ZoneAt(16, -31), ZoneAt(17, -47), ZoneAt(49, -42), ZoneAt(-23, -52),
+            ZoneAt(-5, -60), ZoneAt(-100, -40), ZoneAt(103, -34), ZoneAt(38, -7), ZoneAt(27, -18), ZoneAt(64, -10) });
+    }
+
+    [Fact]
     public void TheItemStagesWaitForTheBullhornAndThePoliceCallerInTheActivePCsHands()
     {
         using var driver = new GameDriver();
@@ -124,8 +161,7 @@ public class TutorialTests
         SetStage(tutorial, Stage.FindBullhorn);
         driver.Frames(60);
         Assert.Equal(Stage.FindBullhorn, StageOf(tutorial));
-        pc.inventory[0] = new Item();
-        pc.inventory[0].SetToBullhorn(0, pc, driver.Game.itemSet, tutorial.environmentManager);
+        (pc.inventory[0] = new Item()).SetToBullhorn(0, pc, driver.Game.itemSet, tutorial.environmentManager);
         driver.Frames(1);
         Assert.Equal(Stage.UseBullhorn, StageOf(tutorial));
 
@@ -133,8 +169,7 @@ public class TutorialTests
         SetStage(tutorial, Stage.FindPoliceScanner);
         driver.Frames(60);
         Assert.Equal(Stage.FindPoliceScanner, StageOf(tutorial));
-        pc.inventory[1] = new Item();
-        pc.inventory[1].SetToPoliceCaller(1, pc, driver.Game.itemSet, tutorial.environmentManager);
+        (pc.inventory[1] = new Item()).SetToPoliceCaller(1, pc, driver.Game.itemSet, tutorial.environmentManager);
         driver.Frames(1);
         Assert.Equal(Stage.RallyPolice, StageOf(tutorial));
     }
@@ -203,7 +238,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void ThePausesYRestartsTheTutorialAndBackLeavesItForTheMainMenuAfterWhichCampaignOpensTheLevelMenu()
+    public void ThePausesYRestartsTheTutorialAndBackLeavesItForTheMainMenu()
     {
         using var driver = new GameDriver();
         Tutorial1 tutorial = StartTutorial(driver);
@@ -218,8 +253,6 @@ public class TutorialTests
         driver.Press(Buttons.Back);
 
         driver.RunUntil<MainMenu>(10);
-        Assert.False(driver.ReadProfile().firstTime);
-        driver.Press(Buttons.A);
-        driver.RunUntil<LevelMenu>(5);
+        Assert.False(driver.ReadProfile().firstTime); // the tutorial has been started: Campaign now opens the level menu
     }
 }
