@@ -166,10 +166,11 @@ namespace Evacuation
             if (device != null)
             {
                 FileStream fs = null;
+                StorageContainer container = null;
                 try
                 {
                     //load data
-                    StorageContainer container = device.OpenContainer("Evacuation");
+                    container = device.OpenContainer("Evacuation");
                     string filename = Path.Combine(container.Path, gamertag + "_PlayerProfile.sav");
 
                     if (File.Exists(filename))
@@ -186,8 +187,9 @@ namespace Evacuation
                 }
                 catch
                 {
-                    //keep the new profile, and free the file so it can be saved over
+                    //keep the new profile, and free the file and the container so it can be saved over
                     if (fs != null) fs.Close();
+                    if (container != null) container.Dispose();
                 }
             }
 

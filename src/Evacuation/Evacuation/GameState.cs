@@ -900,7 +900,7 @@ namespace Evacuation
 							pMode = PauseMode.Normal;
                         }
 						// switch the active character via the d-pad
-						if (gamePadState.DPad.Up == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+						if (gamePadState.DPad.Up == ButtonState.Pressed && previousState.DPad.Up != ButtonState.Pressed)
 						{
 							if (activePC != environmentManager.allPCs[0]) {
 								activePC.SwitchFromThisCharacter();
@@ -908,7 +908,7 @@ namespace Evacuation
 								activePC.SwitchToThisCharacter();
 							}
 						}
-						if (gamePadState.DPad.Left == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+						if (gamePadState.DPad.Left == ButtonState.Pressed && previousState.DPad.Left != ButtonState.Pressed)
 						{
 							if (activePC != environmentManager.allPCs[3]) {
 								activePC.SwitchFromThisCharacter();
@@ -916,7 +916,7 @@ namespace Evacuation
 								activePC.SwitchToThisCharacter();
 							}
 						}
-						if (gamePadState.DPad.Down == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+						if (gamePadState.DPad.Down == ButtonState.Pressed && previousState.DPad.Down != ButtonState.Pressed)
 						{
 							if (activePC != environmentManager.allPCs[2]) {
 								activePC.SwitchFromThisCharacter();
@@ -924,7 +924,7 @@ namespace Evacuation
 								activePC.SwitchToThisCharacter();
 							}
 						}
-						if (gamePadState.DPad.Right == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+						if (gamePadState.DPad.Right == ButtonState.Pressed && previousState.DPad.Right != ButtonState.Pressed)
 						{
 							if (activePC != environmentManager.allPCs[1]) {
 								activePC.SwitchFromThisCharacter();

@@ -447,11 +447,7 @@ namespace Evacuation
                                 eventDelay = 500;
                             }
                             else
-                            if (eventDelay > 0)
-                            {
-                                eventDelay--;
-                            }
-                            else
+                            if (eventDelay == 0)
                             {
                                 FindBullhorn(environmentManager);
                                 progression = (int)stage.MoveAround + 1;
@@ -634,11 +630,7 @@ namespace Evacuation
                                 eventDelay = 700;
                             }
                             else
-                                if (eventDelay > 0)
-                                {
-                                    eventDelay--;
-                                }
-                                else
+                                if (eventDelay == 0)
                                 {
                                     Zooming(environmentManager);
                                     progression = (int)stage.PrepareForOnslaught;
@@ -965,25 +957,25 @@ namespace Evacuation
                             status = StatusType.PauseZoomOut;
                             pMode = PauseMode.Normal;
                         }
-                        if (gamePadState.DPad.Up == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                        if (gamePadState.DPad.Up == ButtonState.Pressed && previousState.DPad.Up != ButtonState.Pressed)
                         {
                             activePC = environmentManager.allPCs[0];
                         }
-                        if (gamePadState.DPad.Left == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                        if (gamePadState.DPad.Left == ButtonState.Pressed && previousState.DPad.Left != ButtonState.Pressed)
                         {
                             if (environmentManager.allPCs[3] != null)
                             {
                                 activePC = environmentManager.allPCs[3];
                             }
                         }
-                        if (gamePadState.DPad.Down == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                        if (gamePadState.DPad.Down == ButtonState.Pressed && previousState.DPad.Down != ButtonState.Pressed)
                         {
                             if (environmentManager.allPCs[2] != null)
                             {
                                 activePC = environmentManager.allPCs[2];
                             }
                         }
-                        if (gamePadState.DPad.Right == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                        if (gamePadState.DPad.Right == ButtonState.Pressed && previousState.DPad.Right != ButtonState.Pressed)
                         {
                             if (environmentManager.allPCs[1] != null)
                             {

@@ -38,7 +38,7 @@ namespace Evacuation
         private Vector2 pc0Position = new Vector2(146, 503);                                     //position to draw all of the PC icons on the minimap in pixels
         private Vector2 pc1Position = new Vector2(309, 506);
         private Vector2 pc2Position = new Vector2(146, 669);
-        private Vector2 pc3Position = new Vector2(143, 506);
+        private Vector2 pc3Position = new Vector2(309, 669);
         
         private Color minimapColor = new Color(150, 150, 150, 150); //color of the minimap
         private int blink = 0;
@@ -267,7 +267,7 @@ namespace Evacuation
             Vector2 position = miniMapPosition;
 
             position.X += (passedPosition.X *2 + levelOffset) * scale - (image.Width / 2);
-            position.Y += (passedPosition.Z*2 + levelOffset) * scale - (image.Width / 2);
+            position.Y += (passedPosition.Z*2 + levelOffset) * scale - (image.Height / 2);
 
             //draw little light thing
             spriteBatch.Draw(image, position, Color.White);

@@ -800,7 +800,7 @@ namespace Evacuation
                     cameraPosition.Y += CAMERA_INCREMENT;
                 }
                 //activate another player
-                if (gamePadState.DPad.Up == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                if (gamePadState.DPad.Up == ButtonState.Pressed && previousState.DPad.Up != ButtonState.Pressed)
                 {
                     if (activeGame.environmentManager.allPCs[0] != null)
                     {
@@ -816,7 +816,7 @@ namespace Evacuation
                    
 
                 }
-                if (gamePadState.DPad.Left == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                if (gamePadState.DPad.Left == ButtonState.Pressed && previousState.DPad.Left != ButtonState.Pressed)
                 {
                     if (activeGame.environmentManager.allPCs[3] != null)
                     {
@@ -829,7 +829,7 @@ namespace Evacuation
                     }
                    
                 }
-                if (gamePadState.DPad.Down == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                if (gamePadState.DPad.Down == ButtonState.Pressed && previousState.DPad.Down != ButtonState.Pressed)
                 {
                     if (activeGame.environmentManager.allPCs[2] != null)
                     {
@@ -843,7 +843,7 @@ namespace Evacuation
                     }
    
                 }
-                if (gamePadState.DPad.Right == ButtonState.Pressed && previousState.Buttons.Start != ButtonState.Pressed)
+                if (gamePadState.DPad.Right == ButtonState.Pressed && previousState.DPad.Right != ButtonState.Pressed)
                 {
                     if (activeGame.environmentManager.allPCs[1] != null)
                     {
@@ -988,12 +988,13 @@ namespace Evacuation
         {
             if (profileSignedIn != null)//only save for people that signed in
             {
+                StorageContainer container = null;
+                FileStream fs = null;
                 try
                 {
                     //save data
-                    StorageContainer container = device.OpenContainer("Evacuation");
+                    container = device.OpenContainer("Evacuation");
                     string filename = Path.Combine(container.Path, profileSignedIn.Gamertag + "_PlayerProfile.sav");
-                    FileStream fs;
                     fs = File.Open(filename, FileMode.Create);
 
                     XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
@@ -1005,6 +1006,8 @@ namespace Evacuation
                 }
                 catch
                 {
+                    if (fs != null) fs.Close();
+                    if (container != null) container.Dispose();
                 }
             }
         }
