@@ -207,7 +207,11 @@ namespace Evacuation
                 else //No tasks left in queue
                 {
                     if (_abort || returnWhenEmpty)
+                    {
+                        if (_abort)
+                            _internalThreadWait.Set(); //an auto-reset event wakes one thread a set: wake the next one
                         return;
+                    }
                     else
                         _internalThreadWait.WaitOne();
                 }

@@ -173,6 +173,7 @@ namespace Evacuation
                     }
                     allCorpses.Remove(c);
                 }
+                else //a corpse is in none of these lists, and one that rose again stays in allZombies
                 switch (c.type)
                 {
                     case SimulatedCharacter.SimulatedCharacterType.Civilian:
@@ -214,13 +215,13 @@ namespace Evacuation
             foreach (SimulatedCharacter b in allCorpses)
             {
                 spriteBatch.Draw(itemSet.simulatedCorpse, new Vector2(b.position.X + drawOffsetCorpse, b.position.Y + drawOffsetCorpse), null, Color.White,
-                        (float)b.rotation, new Vector2(b.position.X + drawOffsetCorpse, b.position.Y + drawOffsetCorpse), 1.0f, SpriteEffects.None, 0.0f);
+                        (float)b.rotation, new Vector2(drawOffsetCorpse, drawOffsetCorpse), 1.0f, SpriteEffects.None, 0.0f);
             }
 
             foreach (SimulatedCharacter c in allCivilians)
             {//civilian
                 spriteBatch.Draw(itemSet.simulatedCivilian, new Vector2(c.position.X + drawOffsetCivilian, c.position.Y + drawOffsetCivilian), null, Color.White,
-                    (float)c.rotation, new Vector2(c.position.X + drawOffsetCivilian, c.position.Y + drawOffsetCivilian), 1.0f, SpriteEffects.None, 0.0f);
+                    (float)c.rotation, new Vector2(drawOffsetCivilian, drawOffsetCivilian), 1.0f, SpriteEffects.None, 0.0f);
             }
 
             foreach (SimulatedCharacter p in allPolice)
@@ -228,19 +229,19 @@ namespace Evacuation
                 if (p.weaponFired)
                 {
                     spriteBatch.Draw(itemSet.simulatedPoliceFiring, new Vector2(p.position.X + drawOffsetPoliceFiring, p.position.Y + drawOffsetPoliceFiring), null, Color.White,
-                    (float)p.rotation, new Vector2(p.position.X + drawOffsetPoliceFiring, p.position.Y + drawOffsetPoliceFiring), 1.0f, SpriteEffects.None, 0.0f);
+                    (float)p.rotation, new Vector2(drawOffsetPoliceFiring, drawOffsetPoliceFiring), 1.0f, SpriteEffects.None, 0.0f);
                 }
                 else
                 {
                     spriteBatch.Draw(itemSet.simulatedPolice, new Vector2(p.position.X + drawOffsetPolice, p.position.Y + drawOffsetPolice), null, Color.White,
-                    (float)p.rotation, new Vector2(p.position.X + drawOffsetPolice, p.position.Y + drawOffsetPolice), 1.0f, SpriteEffects.None, 0.0f);
+                    (float)p.rotation, new Vector2(drawOffsetPolice, drawOffsetPolice), 1.0f, SpriteEffects.None, 0.0f);
                 }
             }
 
             foreach (SimulatedCharacter z in allZombies)
             {//zombie
                 spriteBatch.Draw(itemSet.simulatedZombie, new Vector2(z.position.X + drawOffsetZombie, z.position.Y + drawOffsetZombie), null, Color.White,
-                    (float)z.rotation, new Vector2(z.position.X + drawOffsetZombie, z.position.Y + drawOffsetZombie), 1.0f, SpriteEffects.None, 0.0f);
+                    (float)z.rotation, new Vector2(drawOffsetZombie, drawOffsetZombie), 1.0f, SpriteEffects.None, 0.0f);
             }
         }
     }
