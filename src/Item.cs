@@ -749,7 +749,7 @@ namespace Evacuation
             ammo--;
             turretCaution = TURRET_CAUTION_TIMER;
 
-            if ((ammo > 0 && activeSound == null) || !activeSound.IsPlaying)
+            if (ammo > 0 && (activeSound == null || !activeSound.IsPlaying))
             {
                 activeSound = environmentManager.sounds.GetCue("minigun1");
                 activeSound.Play();
@@ -1310,7 +1310,8 @@ namespace Evacuation
                 foreach (Character character in zone.allCharacters)
                 {
                     // Cure normal zombies.
-                    character.infected = false;
+                    if (environmentManager.DistanceToTargetSquared(this.position, character.position) <= this.rangeSquared)
+                        character.infected = false;
                     if (character.type == Character.charType.Zombie && 
                         (character.zombieType == Character.TypesOfZombies.Normal ||
                         character.zombieType == Character.TypesOfZombies.Ravager))
@@ -1325,7 +1326,7 @@ namespace Evacuation
                         else if (dist <= this.rangeSquared)
                         {
                             int roll = Game1.r.Next(1, 101) + character.hitPoints;
-                            if (roll <= (dist / (double)rangeSquared) * 100)
+                            if (roll <= (1 - dist / (double)rangeSquared) * 100)
                             {
                                 civilian.Add(character);
                                 collect.Add(character);
@@ -1828,6 +1829,10 @@ namespace Evacuation
                         if (environmentManager.WallCollision(character.position))
                         {
                             character.health = Character.status.Dying;
+                            if (character.type == Character.charType.Civilian)
+                            {
+                                environmentManager.humansKilledByCharacter += 1;
+                            }
                             break;
                         }
                     }
@@ -1847,6 +1852,10 @@ namespace Evacuation
                         if (environmentManager.WallCollision(character.position))
                         {
                             character.health = Character.status.Dying;
+                            if (character.type == Character.charType.Civilian)
+                            {
+                                environmentManager.humansKilledByCharacter += 1;
+                            }
                             break;
                         }
                     }
@@ -1865,6 +1874,10 @@ namespace Evacuation
                         if (environmentManager.WallCollision(character.position))
                         {
                             character.health = Character.status.Dying;
+                            if (character.type == Character.charType.Civilian)
+                            {
+                                environmentManager.humansKilledByCharacter += 1;
+                            }
                             break;
                         }
                     }

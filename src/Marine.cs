@@ -79,6 +79,8 @@ namespace Evacuation
                                 desiredAngle *= -1;
 
                             rotationDistance = Math.Abs(rotation.Y - desiredAngle);
+                            if (rotationDistance > Math.PI)
+                                rotationDistance = -(MathHelper.TwoPi - rotationDistance);
                             if (zone != closestTarget.zone && Math.Abs(rotationDistance) > MathHelper.ToRadians(firingArc) && closestTarget.closestTarget != this) // (if i'm not in zone, and not able to fire (behind me), and i'm not their target), run at them
                             {
                                 movement = movementMode.Run;

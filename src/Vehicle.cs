@@ -420,10 +420,7 @@ namespace Evacuation
 
             if (throttle != 0 && velocity < 0 && gamePadState.Triggers.Right <= 0.2)
             {
-                if (throttle == 0 || velocity > 0)
-                {
-                    DecreaseSpeed(driftToStop * 6);
-                }
+                DecreaseSpeed(driftToStop * 6);
             }
             else if (gamePadState.Triggers.Right > .2)
             {

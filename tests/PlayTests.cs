@@ -371,6 +371,26 @@ public class PlayTests
     }
 
     [Fact]
+    public void PastTwoThousandCorpsesTheFirstGoesAndANewOneStillTakesItsPlaceByHeight()
+    {
+        using GameDriver driver = CityTests.StartWithProfile();
+        EnvironmentManager environment = CityTests.PlayNewEsterbrook(driver).environmentManager;
+        environment.allCorpses.Clear();
+        for (int i = 0; i <= 2000; i++) // each far enough from the others to be kept
+            environment.InsertIntoCorpseList(new Corpse { heightOffset = i * 0.01f, position = new Vector3(7 * i, 0, 0) });
+        var highest = new Corpse { heightOffset = 30, position = new Vector3(-7, 0, 0) };
+        var between = new Corpse { heightOffset = 10.005f, position = new Vector3(-14, 0, 0) };
+
+        environment.InsertIntoCorpseList(highest);
+        environment.InsertIntoCorpseList(between);
+
+        Assert.Equal(2001, environment.allCorpses.Count);
+        Assert.Same(highest, environment.allCorpses.Last());
+        Assert.Contains(between, environment.allCorpses);
+        Assert.Equal(environment.allCorpses.OrderBy(corpse => corpse.heightOffset), environment.allCorpses);
+    }
+
+    [Fact]
     public void TheRightTriggerBrakesAVehicleAndThenDrivesItBackwards()
     {
         using GameDriver driver = CityTests.StartWithProfile(profile => { profile.LevelsUnlocked[3] = true; return Veteran(profile); });

@@ -63,7 +63,7 @@ namespace Evacuation
                         testLocation.X += xCheck / 2f;
                         testLocation.Z += zCheck / 2f;
                         colorCheck = environmentManager.GetColor(testLocation);
-                        if (colorCheck == environmentManager.WALL_COLOR)
+                        if (colorCheck == environmentManager.WALL_COLOR || colorCheck == environmentManager.NODE_COLOR || colorCheck == environmentManager.RESIDENCE_COLOR)
                         {
                             zCheck = 1;     //the door is on the south side
                             testLocation = entrance;
@@ -148,7 +148,7 @@ namespace Evacuation
             /// <param name="environmentManager"></param>
             public virtual void InternalFight(EnvironmentManager environmentManager)
             {
-                int civilHurt = Game1.r.Next(0, zombiePopulation);
+                int civilHurt = Math.Min(Game1.r.Next(0, zombiePopulation), civilianPopulation);
                 int zombHurt = Game1.r.Next(0, civilHurt);
                 civilianPopulation -= civilHurt;
                 environmentManager.humansDead += civilHurt;

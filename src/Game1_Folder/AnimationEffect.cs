@@ -62,7 +62,7 @@ namespace Evacuation
         public void SetToSuperShockwave(Inventory itemSet, Vector3 passedPosition, int passedZone, EnvironmentManager environmentManager)
         {
             model = itemSet.shockwaveModel;
-            animationType = effectType.Shockwave;
+            animationType = effectType.SuperShockwave;
             timer = 7;
             scale = 3.5f;
             scaleIncrement = scale / (float)timer;

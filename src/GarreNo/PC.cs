@@ -414,7 +414,7 @@ namespace Evacuation
                 }
             }
 
-            if (Math.Abs(rotationDistance) < MathHelper.ToRadians(firingArc) && gunCooldown == 0 && (zone == closestTarget.zone || isInRange))
+            if (Math.Abs(rotationDistance) < MathHelper.ToRadians(firingArc) && gunCooldown <= 0 && (zone == closestTarget.zone || isInRange))
             {
                 gunCooldown = 20;
 
@@ -599,7 +599,7 @@ namespace Evacuation
                 }
                 else
                 {
-                    return true;
+                    return false;
                 }
             }
         }
@@ -626,7 +626,7 @@ namespace Evacuation
 
                         item.hitPoints = 0;
 
-                        break; //break on first item hit
+                        return; //stop on first item hit
                     }
                 }
             }

@@ -56,7 +56,7 @@ namespace Evacuation
         public const int PC_FIRING_ARC = 20;
         public const double ONE_FOURTH_PI = 0.78539;
         public const double ONE_HALF_PI = 1.5708;
-        public const double THREE_FOURTHS_PI = 2.53619;
+        public const double THREE_FOURTHS_PI = 2.35619;
         public const int SCATTER_ANGLE = 35;
         public const int WALK_APPROACH_DISTANCE_SQUARED = 2*2;
         public const int JOG_APPROACH_DISTANCE_SQUARED = 3 * 3;
@@ -1146,13 +1146,14 @@ namespace Evacuation
             float moveSpeed = speed;
             if (type != charType.Zombie)
             {
+                float boostedSpeed = moveSpeed + moveSpeed; //doubled once, however many boosters are near
                 foreach (Zone zone in environmentManager.zoneList[zone].adjacency)
                 {
                     foreach (PC pc in zone.allPCs)
                     {
                         if (pc.humanSpeedBooster && DistanceToTargetSquared(pc.position) <= 1800)
                         {
-                            moveSpeed += moveSpeed;
+                            moveSpeed = boostedSpeed;
                             break;
                         }
                     }
@@ -1299,13 +1300,14 @@ namespace Evacuation
                 moveSpeed = moveSpeed * RUN_MULTIPLIER;
             if (type != charType.Zombie)
             {
+                float boostedSpeed = moveSpeed + moveSpeed; //doubled once, however many boosters are near
                 foreach (Zone zone in environmentManager.zoneList[zone].adjacency)
                 {
                     foreach (PC pc in zone.allPCs)
                     {
                         if (pc.humanSpeedBooster && DistanceToTargetSquared(pc.position) <= 1800)
                         {
-                            moveSpeed += moveSpeed;
+                            moveSpeed = boostedSpeed;
                             break;
                         }
                     }
@@ -1491,13 +1493,14 @@ namespace Evacuation
             float moveSpeed = speed * RUN_MULTIPLIER;
             if (type != charType.Zombie)
             {
+                float boostedSpeed = moveSpeed + moveSpeed; //doubled once, however many boosters are near
                 foreach (Zone zone in environmentManager.zoneList[zone].adjacency)
                 {
                     foreach (PC pc in zone.allPCs)
                     {
                         if (pc.humanSpeedBooster && DistanceToTargetSquared(pc.position) <= 1800)
                         {
-                            moveSpeed += moveSpeed;
+                            moveSpeed = boostedSpeed;
                             break;
                         }
                     }

@@ -1392,8 +1392,11 @@ namespace Evacuation
                     if (index < 0)
                         index = allCorpses.Count;
 
-                    if (allCorpses.Count > 2000) //SPEED TWEAK - This gave a pretty sweet speed boost too
+                    if (allCorpses.Count > 2000) { //SPEED TWEAK - This gave a pretty sweet speed boost too
                         allCorpses.RemoveAt(0);
+                        if (index > 0)
+                            index--;
+                    }
 
                     allCorpses.Insert(index, c);
                 }
@@ -1415,7 +1418,7 @@ namespace Evacuation
             {
                 if (character.DistanceToTargetSquared(node.position) < NODE_SEARCH_RADIUS)
                 {
-                    return returnNode;
+                    return node;
                 }
             }
             return null;

@@ -90,6 +90,8 @@ namespace Evacuation
                         if (closestTarget.position.X > position.X)
                             rotAngle *= -1;
                         rotationDistance = Math.Abs(rotation.Y - rotAngle);
+                        if (rotationDistance > Math.PI)
+                            rotationDistance = -(MathHelper.TwoPi - rotationDistance);
 
                         //too close
                         if (closestTargetDistanceSquared <= 100 && accuracy == 10)
