@@ -173,9 +173,10 @@ public sealed class GameDriver : IDisposable
 
     public void Dispose()
     {
-        Game.Dispose();
-        // MonoGame shuts OpenAL down with its game but keeps a flag that it is up: the next game starts it again
+        // MonoGame shuts OpenAL down with its game, while the game's sounds keep their sources' ids and stop them when
+        // they are collected, in the next game's OpenAL. Marked as not started, it stays up, and the next game takes it on.
         FieldInfo soundSystem = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
         soundSystem.SetValue(null, Enum.ToObject(soundSystem.FieldType, 0));
+        Game.Dispose();
     }
 }
