@@ -540,7 +540,7 @@ namespace Evacuation
             spriteBatch.DrawString(levelFont, "Point Multiplier: " + totalMultiplier, LevelMultiplierPosition, Color.White, 0.0f, Vector2.Zero, .5f, SpriteEffects.None, 0.5f);
             
             // bag o guns
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[13])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.BagOfGuns])
             {
                 spriteBatch.Draw(environmentManager.itemSet.bagOfGunsIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -551,7 +551,7 @@ namespace Evacuation
                 }
             }
             // barricade
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[9])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.Barrier])
             {
                 spriteBatch.Draw(environmentManager.itemSet.barrierIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -562,7 +562,7 @@ namespace Evacuation
                 }
             }
             // bullhorn
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[4])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.Bullhorn])
             {
                 spriteBatch.Draw(environmentManager.itemSet.bullhornIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -573,7 +573,7 @@ namespace Evacuation
                 }
             }
             // id guy boost
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[20])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.HumanSpeedBooster])
             {
                 spriteBatch.Draw(environmentManager.itemSet.humanSpeedBoostIcon, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -584,7 +584,7 @@ namespace Evacuation
                 }
             }
             // item teleporter
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[18])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.ItemTeleporter])
             {
                 spriteBatch.Draw(environmentManager.itemSet.itemTeleporterIcon, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -595,7 +595,7 @@ namespace Evacuation
                 }
             }
             // light turret
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[7])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.LightTurret])
             {
                 spriteBatch.Draw(environmentManager.itemSet.lightTurret, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -606,7 +606,7 @@ namespace Evacuation
                 }
             }
             // meat
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[11])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.PileOfMeat])
             {
                 spriteBatch.Draw(environmentManager.itemSet.pileOfMeatIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -617,7 +617,7 @@ namespace Evacuation
                 }
             }
             // tape recorder
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[5])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.PoliceCaller])
             {
                 spriteBatch.Draw(environmentManager.itemSet.policeCallerIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -628,7 +628,7 @@ namespace Evacuation
                 }
             }
             // rate of fire
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[21])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.RateOfFireBooster])
             {
                 spriteBatch.Draw(environmentManager.itemSet.rateOfFireIcon, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -639,7 +639,7 @@ namespace Evacuation
                 }
             }
             // reinforcements
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[14])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.Reinforcements])
             {
                 spriteBatch.Draw(environmentManager.itemSet.reinforcementsIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -650,7 +650,7 @@ namespace Evacuation
                 }
             }
             // repulsion field
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[19])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.RepulsionField])
             {
                 spriteBatch.Draw(environmentManager.itemSet.repulsionFieldIcon, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -661,7 +661,7 @@ namespace Evacuation
                 }
             }
             // roadblocks
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[10])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.RoadBlock])
             {
                 spriteBatch.Draw(environmentManager.itemSet.roadblockReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -672,7 +672,7 @@ namespace Evacuation
                 }
             }
             // rotary defense
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[17])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.SelfDefenseCannon])
             {
                 spriteBatch.Draw(environmentManager.itemSet.selfDefenseCannonIcon, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -683,7 +683,7 @@ namespace Evacuation
                 }
             }
             // shockwave 3
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[2])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.Shockwave])
             {
                 spriteBatch.Draw(environmentManager.itemSet.shockwaveIconReady3, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -694,7 +694,7 @@ namespace Evacuation
                 }
             }
             // shockwave 5
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[3])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.SuperShockwave])
             {
                 spriteBatch.Draw(environmentManager.itemSet.supershockwaveIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -705,7 +705,7 @@ namespace Evacuation
                 }
             }
             // speed boost
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[8])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.SpeedBoost])
             {
                 spriteBatch.Draw(environmentManager.itemSet.speedboostIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -716,7 +716,7 @@ namespace Evacuation
                 }
             }
             // stealth orb
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[12])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.Stealth])
             {
                 spriteBatch.Draw(environmentManager.itemSet.stealthIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -727,7 +727,7 @@ namespace Evacuation
                 }
             }
             // the cure
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[16])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.TheCure])
             {
                 spriteBatch.Draw(environmentManager.itemSet.theCureIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
@@ -738,7 +738,7 @@ namespace Evacuation
                 }
             }
             // zombie off switch
-            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[6])
+            if (levelDataList.levelDatabase[levelSelect - 1].itemsPresentList[(int)Item.invType.ZombieOff])
             {
                 spriteBatch.Draw(environmentManager.itemSet.zombieOffIconReady, new Vector2(LevelItemStartPosition.X + (ITEM_POSITION_X_INCREMENT * columnCount), LevelItemStartPosition.Y + (ITEM_POSITION_Y_INCREMENT * fieldCount)), Color.White);
                 fieldCount++;
