@@ -202,12 +202,12 @@ namespace Evacuation
                     // Back button
                     if (gamePadState.Buttons.Back == ButtonState.Pressed && previousState.Buttons.Back != ButtonState.Pressed)
                     {
-                        changeStateTo = 1;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
                     }
                     // B button
                     if (gamePadState.Buttons.B == ButtonState.Pressed && previousState.Buttons.B != ButtonState.Pressed)
                     {
-                        changeStateTo = 1;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
                     }
                     
                     // d-pad and analogue directional movement
@@ -329,51 +329,51 @@ namespace Evacuation
                 switch (levelSelect)
                 { 
                     case 1:
-                        changeStateTo = 12;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayNewEsterbrook;
                         break;
 
                     case 2:
-                        changeStateTo = 15;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlaySundale;
                         break;
 
                     case 3:
-                        changeStateTo = 14;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayQiZhang;
                         break;
 
                     case 4:
-                        changeStateTo = 13;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayPladimo;
                         break;
 
                     case 5:
-                        changeStateTo = 19;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayTritan;
                         break;
 
                     case 6:
-                        changeStateTo = 18;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayEspea;
                         break;
 
                     case 7:
-                        changeStateTo = 21;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayLanden;
                         break;
 
                     case 8:
-                        changeStateTo = 20;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayAquilis;
                         break;
 
                     case 9:
-                        changeStateTo = 16;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayClarkstown;
                         break;
 
                     case 10:
-                        changeStateTo = 22;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayTheris;
                         break;
 
                     case 11:
-                        changeStateTo = 23;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayKanagoji;
                         break;
 
                     case 12:
-                        changeStateTo = 17;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.PlayNatoba;
                         break;
                 }
             }
