@@ -212,7 +212,7 @@ namespace Evacuation
                     // If user hovering on Continue option, change to Main Menu
                     if (selectedCategory == 0)
                     {
-                        changeStateTo = 9;
+                        changeStateTo = (int)Game1.ChangeGameStateTo.LevelMenu;
                         soundSelect = soundBank.GetCue("menu_validate");
                         soundSelect.Play();
                     }
@@ -224,43 +224,43 @@ namespace Evacuation
                         switch(levelIndex)
                         {
                             case 1:
-                                changeStateTo = 12;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayNewEsterbrook;
                                 break;
                             case 4:
-                                changeStateTo = 13;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayPladimo;
                                 break;
                             case 3:
-                                changeStateTo = 14;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayQiZhang;
                                 break;
                             case 2:
-                                changeStateTo = 15;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlaySundale;
                                 break;
                             case 9:
-                                changeStateTo = 16;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayClarkstown;
                                 break;
                             case 12:
-                                changeStateTo = 17;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayNatoba;
                                 break;
                             case 6:
-                                changeStateTo = 18;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayEspea;
                                 break;
                             case 5:
-                                changeStateTo = 19;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayTritan;
                                 break;
                             case 8:
-                                changeStateTo = 20;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayAquilis;
                                 break;
                             case 7:
-                                changeStateTo = 21;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayLanden;
                                 break;
                             case 10:
-                                changeStateTo = 22;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayTheris;
                                 break;
                             case 11:
-                                changeStateTo = 23;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.PlayKanagoji;
                                 break;
                             default:
-                                changeStateTo = 1;
+                                changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
                                 break;
                         }
                     }
