@@ -411,75 +411,75 @@ namespace Evacuation
                     CommendationsDrawPosition.X += row * COMMENDATION_DRAW_INTERVAL_X;
                     switch (i)
                     {
-                        case 12:
+                        case (int)Game1.SaveGameData.CommendationsList.Catastrophe:
                             spriteBatch.DrawString(levelFont, "Catastrophe", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 3:
+                        case (int)Game1.SaveGameData.CommendationsList.Expendable:
                             spriteBatch.DrawString(levelFont, "Cold-Hearted", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 0:
+                        case (int)Game1.SaveGameData.CommendationsList.GuardianAngel:
                             spriteBatch.DrawString(levelFont, "Guardian Angel", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 1:
+                        case (int)Game1.SaveGameData.CommendationsList.InsaneDriver:
                             spriteBatch.DrawString(levelFont, "License Revoked", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 4:
+                        case (int)Game1.SaveGameData.CommendationsList.Kaboom:
                             spriteBatch.DrawString(levelFont, "KABOOM!", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 6:
+                        case (int)Game1.SaveGameData.CommendationsList.Meatlover:
                             spriteBatch.DrawString(levelFont, "Meat Lover", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 5:
+                        case (int)Game1.SaveGameData.CommendationsList.Nuked:
                             spriteBatch.DrawString(levelFont, "Nuked", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 9:
+                        case (int)Game1.SaveGameData.CommendationsList.PoorPlanning:
                             spriteBatch.DrawString(levelFont, "Tactical Error", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 2:
+                        case (int)Game1.SaveGameData.CommendationsList.Roadkill:
                             spriteBatch.DrawString(levelFont, "Made A Path", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 7:
+                        case (int)Game1.SaveGameData.CommendationsList.WeAllScream:
                             spriteBatch.DrawString(levelFont, "We All Scream For Ice Cream", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 11:
+                        case (int)Game1.SaveGameData.CommendationsList.Soldier:
                             spriteBatch.DrawString(levelFont, "Soldier", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 10:
+                        case (int)Game1.SaveGameData.CommendationsList.Squish:
                             spriteBatch.DrawString(levelFont, "Squish", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 8:
+                        case (int)Game1.SaveGameData.CommendationsList.Traitor:
                             spriteBatch.DrawString(levelFont, "Greater Good", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 18:
+                        case (int)Game1.SaveGameData.CommendationsList.Firepower:
                             spriteBatch.DrawString(levelFont, "Firepower", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 16:
+                        case (int)Game1.SaveGameData.CommendationsList.Grit:
                             spriteBatch.DrawString(levelFont, "Grit", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 14:
+                        case (int)Game1.SaveGameData.CommendationsList.MiracleWorker:
                             spriteBatch.DrawString(levelFont, "Miracle Worker", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 19:
+                        case (int)Game1.SaveGameData.CommendationsList.NoOneExpendable:
                             spriteBatch.DrawString(levelFont, "Inspiring Leader", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
-                        case 17:
+                        case (int)Game1.SaveGameData.CommendationsList.SecondAmendment:
                             spriteBatch.DrawString(levelFont, "Second Amendment", CommendationsDrawPosition,
                                 Color.White, 0F, Vector2.Zero, 0.5f, SpriteEffects.None, 0.5f);
                             break;
