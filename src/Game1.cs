@@ -241,7 +241,7 @@ namespace Evacuation
                 profileSignedIn = activeGame.profileSignedIn;
                 device = activeGame.device; //copy them into memory so when saving we can access profileData
             }
-            else if (activeGame.levelIndex != -1 && activeGame.changeStateTo != 0)//exit means we weren't in a level, no need to cleanup from such a state
+            else if (activeGame.levelIndex != -1 && activeGame.changeStateTo != (int)ChangeGameStateTo.Nothing)//exit means we weren't in a level, no need to cleanup from such a state
             {
                 activeGame.GameCleanup();
             }

@@ -83,7 +83,7 @@ namespace Evacuation
                 }
             }
 
-            if (controllerPressedStart != -1 && changeStateTo == 0) SignIn();
+            if (controllerPressedStart != -1 && changeStateTo == (int)Game1.ChangeGameStateTo.Nothing) SignIn();
         }
 
         /// <summary>
