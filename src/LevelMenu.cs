@@ -127,7 +127,7 @@ namespace Evacuation
             // Toggle select highlight element in semitransparent texture
             if (highlightCountUp)
             {
-                highlightAlpha = highlightAlpha + 3;
+                highlightAlpha = highlightAlpha + HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha >= 225)
                 {   
                     highlightAlpha = 254;
@@ -136,7 +136,7 @@ namespace Evacuation
             }
             else
             {
-                highlightAlpha = highlightAlpha - 3;
+                highlightAlpha = highlightAlpha - HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha <= 0)
                 {   
                     highlightAlpha = 1;

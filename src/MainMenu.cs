@@ -78,7 +78,7 @@ namespace Evacuation
         {
             if (highlightCountUp == true)
             {
-                highlightAlpha += 3;
+                highlightAlpha += HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha >= 225)
                 {
                     highlightAlpha = 254;
@@ -87,7 +87,7 @@ namespace Evacuation
             }
             else
             {
-                highlightAlpha -= 3;
+                highlightAlpha -= HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha <= 0)
                 {
                     highlightAlpha = 1;

@@ -78,7 +78,7 @@ namespace Evacuation
             //Determine highlight transparrency value
             if (highlightCountUp)
             {
-                highlightAlpha += 3;
+                highlightAlpha += HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha >= 224)
                 {
                     highlightAlpha = 255;
@@ -87,7 +87,7 @@ namespace Evacuation
             }
             else
             {
-                highlightAlpha -= 3;
+                highlightAlpha -= HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha <= 0)
                 {
                     highlightAlpha = 1;

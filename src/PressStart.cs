@@ -66,7 +66,7 @@ namespace Evacuation
             //Determine overlay transparrency value
             if (highlightCountUp)
             {
-                highlightAlpha += 3;
+                highlightAlpha += HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha >= 224)
                 {
                     highlightAlpha = 255;
@@ -75,7 +75,7 @@ namespace Evacuation
             }
             else
             {
-                highlightAlpha -= 3;
+                highlightAlpha -= HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha <= 0)
                 {
                     highlightAlpha = 1;

@@ -140,7 +140,7 @@ namespace Evacuation
             // Update the highlight to make a glowing effect
             if (highlightCountUp)
             {
-                highlightAlpha += 3;
+                highlightAlpha += HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha >= 225)
                 {
                     highlightAlpha = 254;
@@ -149,7 +149,7 @@ namespace Evacuation
             }
             else
             {
-                highlightAlpha -= 3;
+                highlightAlpha -= HIGHLIGHT_ALPHA_INCREMENT;
                 if (highlightAlpha <= 0)
                 {
                     highlightAlpha = 1;
