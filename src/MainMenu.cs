@@ -121,9 +121,9 @@ namespace Evacuation
                     soundMove = soundBank.GetCue("menu_select");
                     soundMove.Play();
 
-                    if (selectedCategory > 4)
+                    if (selectedCategory > (int)categories.Instructions)
                     {
-                        selectedCategory = 0;
+                        selectedCategory = (int)categories.Campaign;
                     }
                 }
 
@@ -135,9 +135,9 @@ namespace Evacuation
                     soundMove = soundBank.GetCue("menu_select");
                     soundMove.Play();
                     
-                    if (selectedCategory < 0)
+                    if (selectedCategory < (int)categories.Campaign)
                     {
-                        selectedCategory = 4;
+                        selectedCategory = (int)categories.Instructions;
                     }
                 }
 
@@ -148,11 +148,11 @@ namespace Evacuation
                     
                     switch (selectedCategory)
                     {
-                        case 0: changeStateTo = currentPlayer.firstTime ? (int)Game1.ChangeGameStateTo.Tutorial1 : (int)Game1.ChangeGameStateTo.LevelMenu; break;
-                        case 1: changeStateTo = (int)Game1.ChangeGameStateTo.QuickPlay; break;
-                        case 3: changeStateTo = (int)Game1.ChangeGameStateTo.OptionsMenu; break;
-                        case 2: changeStateTo = (int)Game1.ChangeGameStateTo.Profile; break;
-                        case 4:
+                        case (int)categories.Campaign: changeStateTo = currentPlayer.firstTime ? (int)Game1.ChangeGameStateTo.Tutorial1 : (int)Game1.ChangeGameStateTo.LevelMenu; break;
+                        case (int)categories.QuickPlay: changeStateTo = (int)Game1.ChangeGameStateTo.QuickPlay; break;
+                        case (int)categories.Options: changeStateTo = (int)Game1.ChangeGameStateTo.OptionsMenu; break;
+                        case (int)categories.Player: changeStateTo = (int)Game1.ChangeGameStateTo.Profile; break;
+                        case (int)categories.Instructions:
                             {
                                 if (!itemSet.inst1Loaded)
                                 {
@@ -294,23 +294,23 @@ namespace Evacuation
 
                 switch (selectedCategory)
                 {
-                    case 0: 
+                    case (int)categories.Campaign: 
                         spriteBatch.Draw(highlight[0], campaignHighlightPosition, Color.White);
                         spriteBatch.Draw(highlight[1], campaignHighlightPosition, highlightColor);
                         break;
-                    case 1: 
+                    case (int)categories.QuickPlay: 
                         spriteBatch.Draw(highlight[0], quicklplayerHighlightPosition, Color.White);
                         spriteBatch.Draw(highlight[1], quicklplayerHighlightPosition, highlightColor);
                         break;
-                    case 2: 
+                    case (int)categories.Player: 
                         spriteBatch.Draw(highlight[0], playerHighlightPosition, Color.White);
                         spriteBatch.Draw(highlight[1], playerHighlightPosition, highlightColor);
                         break;
-                    case 3: 
+                    case (int)categories.Options: 
                         spriteBatch.Draw(highlight[0], optionsHighlightPosition, Color.White);
                         spriteBatch.Draw(highlight[1], optionsHighlightPosition, highlightColor);
                         break;
-                    case 4: 
+                    case (int)categories.Instructions: 
                         spriteBatch.Draw(highlight[0], instructionsHighlightPosition, Color.White);
                         spriteBatch.Draw(highlight[1], instructionsHighlightPosition, highlightColor);
                         break;
