@@ -57,8 +57,7 @@ namespace Evacuation
                             {
                                 if (policeCaller != null && policeCaller.type == Item.invType.PoliceCaller)
                                 {
-                                    Item call = policeCaller;
-                                    if (call.active)
+                                    if (policeCaller.active)
                                     {
                                         notifiteePolice = Game1.r.Next(0, POLICESTATION_RESPONSE_EXIT_LIKELIHOOD);
                                         if (notifiteePolice == 0)
