@@ -19,7 +19,7 @@ namespace Evacuation
             base.Update(environmentManager);
             foreach (PC pc in zone.allPCs)
             {
-                if (pc.sweetRide == null && environmentManager.DistanceToTargetSquared(entrance, pc.position) <= 16)
+                if (pc.sweetRide == null && environmentManager.DistanceToTargetSquared(entrance, pc.position) <= AT_THE_DOOR_SQUARED)
                 {
                     ReleaseBullhorn(environmentManager);
                 }
@@ -54,7 +54,7 @@ namespace Evacuation
                 }
                 else
                 {
-                    ambushWait = 150;
+                    ambushWait = ZOMBIE_BUILDING_AMBUSH_TIME;
                 }
             }
             //if only civilians, keep doors barred, if a zombie comes near, release civilians, if bullhorn, release everyone, 
