@@ -1615,7 +1615,7 @@ namespace Evacuation
         public void ClearCompromisedZones( List<Zone> compromised ) {
             foreach (Zone zone in compromised) {
                 zone.type = Zone.zoneType.DeadEvac;
-                zone.recaptureCooldown = MAX_SIDESTEPS_PER_TICK;
+                zone.recaptureCooldown = Zone.RECAPTURE_DELAY;
                 zone.indicator.mode = 1;
                 evacZones.Remove( zone );
             }
