@@ -270,7 +270,7 @@ namespace Evacuation
                     if (player.repulsionField && player.autopilotSetup >= 90) {
                         foreach (Item item in player.inventory) {
                             if (item != null && item.type == Item.invType.RepulsionField) {
-                                if (this.DistanceToTargetSquared(character.tempPosition, item.position) < ((255*255)*((float)item.hitPoints/2000))) {
+                                if (this.DistanceToTargetSquared(character.tempPosition, item.position) < ((255*255)*((float)item.hitPoints/Item.REPULSION_FIELD_STRENGTH))) {
                                     item.hitPoints -= character.damage;
                                     return true;
                                 }
@@ -664,7 +664,7 @@ namespace Evacuation
                     }
                     j++;
                 }
-                tempNodeList[i].radius = 5;
+                tempNodeList[i].radius = Node.DEFAULT_RADIUS;
                 tempNodeList[i].index = i;
                 nodeList[i] = tempNodeList[i];
             }
