@@ -267,7 +267,7 @@ namespace Evacuation
         public bool RepulsionFieldCollision(Character character) {
             if (character.type == Character.charType.Zombie) {
                 foreach (PC player in zoneList[character.zone].allPCs) {
-                    if (player.repulsionField && player.autopilotSetup >= 90) {
+                    if (player.repulsionField && player.autopilotSetup >= PC.PASSIVE_ITEM_SETUPTIME) {
                         foreach (Item item in player.inventory) {
                             if (item != null && item.type == Item.invType.RepulsionField) {
                                 if (this.DistanceToTargetSquared(character.tempPosition, item.position) < ((255*255)*((float)item.hitPoints/Item.REPULSION_FIELD_STRENGTH))) {

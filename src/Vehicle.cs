@@ -408,7 +408,7 @@ namespace Evacuation
             throttle = gamePadState.ThumbSticks.Left.Length();
             if (throttle != 0)
             {
-                if (driver.autopilotSetup == 90)
+                if (driver.autopilotSetup == PC.PASSIVE_ITEM_SETUPTIME)
                 {
                     driver.SwitchPassiveItemsOff();
                 }
