@@ -867,7 +867,7 @@ namespace Evacuation
         public bool AddItemToInventory(PC PC, EnvironmentManager environmentManager, Inventory itemSet)
         {
             // Iterate through inventory. If every item is filled up, return false
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Character.INVENTORY_SIZE; i++)
             {
                 if (PC.inventory[i] == null)
                 {
