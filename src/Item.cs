@@ -1348,8 +1348,8 @@ namespace Evacuation
         public void BagOfGuns(Character PC, Vector3 origin, EnvironmentManager environmentManager)
         {
             
-            Cue cureCue = environmentManager.sounds.GetCue("bag_of_guns");
-            cureCue.Play();
+            Cue bagOfGunsCue = environmentManager.sounds.GetCue("bag_of_guns");
+            bagOfGunsCue.Play();
 
             Zone PCZone = environmentManager.zoneList[PC.zone];
             List < Character > collect = new List<Character>(); // For garbage collection.
