@@ -325,7 +325,7 @@ namespace Evacuation
                         if (item.type == Item.invType.RoadBlock && item.active) {
 
                             if (item.horizontalOrientation) {
-                                if ((Math.Abs(item.position.X - character.tempPosition.X) < 10.0f && (Math.Abs(item.position.Z - character.tempPosition.Z) < 2.0f))) {
+                                if ((Math.Abs(item.position.X - character.tempPosition.X) < Item.ROADBLOCK_LENGTH && (Math.Abs(item.position.Z - character.tempPosition.Z) < Item.ROADBLOCK_WIDTH))) {
                                     if (character.movement != Character.movementMode.Walk) {
                                         item.hitPoints--;
                                         if (item.hitPoints < 0) {
@@ -339,7 +339,7 @@ namespace Evacuation
                                 }
                             }
                             else {
-                                if ((Math.Abs(item.position.Z - character.tempPosition.Z) < 10.0f && (Math.Abs(item.position.X - character.tempPosition.X) < 2.0f))) {
+                                if ((Math.Abs(item.position.Z - character.tempPosition.Z) < Item.ROADBLOCK_LENGTH && (Math.Abs(item.position.X - character.tempPosition.X) < Item.ROADBLOCK_WIDTH))) {
                                     if (character.movement != Character.movementMode.Walk) {
                                         item.hitPoints--;
                                         if (item.hitPoints < 0) {
@@ -368,7 +368,7 @@ namespace Evacuation
                             if (item.horizontalOrientation) {
                                 for (int x = -vehicle.size; x <= vehicle.size; x++) {
                                     for (int z = -vehicle.size; z <= vehicle.size; z++) {
-                                        if ((Math.Abs(item.position.X - vehicle.tempPosition.X + x) < 10.0f && (Math.Abs(item.position.Z - vehicle.tempPosition.Z + z) < 2.0f))) {
+                                        if ((Math.Abs(item.position.X - vehicle.tempPosition.X + x) < Item.ROADBLOCK_LENGTH && (Math.Abs(item.position.Z - vehicle.tempPosition.Z + z) < Item.ROADBLOCK_WIDTH))) {
                                             if (item.ammo < 0) {
                                                 item.ammo = 0;
                                             }
@@ -380,7 +380,7 @@ namespace Evacuation
                             else {
                                 for (int x = -vehicle.size; x <= vehicle.size; x++) {
                                     for (int z = -vehicle.size; z <= vehicle.size; z++) {
-                                        if ((Math.Abs(item.position.Z - vehicle.tempPosition.Z + z) < 10.0f && (Math.Abs(item.position.X - vehicle.tempPosition.X + x) < 2.0f))) {
+                                        if ((Math.Abs(item.position.Z - vehicle.tempPosition.Z + z) < Item.ROADBLOCK_LENGTH && (Math.Abs(item.position.X - vehicle.tempPosition.X + x) < Item.ROADBLOCK_WIDTH))) {
                                             if (item.ammo < 0) {
                                                 item.ammo = 0;
                                             }
@@ -402,12 +402,12 @@ namespace Evacuation
                     if (item.type == Item.invType.RoadBlock && item.active) {
 
                         if (item.horizontalOrientation) {
-                            if ((Math.Abs(item.position.X - tempPosition.X) < 10.0f && (Math.Abs(item.position.Z - tempPosition.Z) < 2.0f))) {
+                            if ((Math.Abs(item.position.X - tempPosition.X) < Item.ROADBLOCK_LENGTH && (Math.Abs(item.position.Z - tempPosition.Z) < Item.ROADBLOCK_WIDTH))) {
                                 return true;
                             }
                         }
                         else {
-                            if ((Math.Abs(item.position.Z - tempPosition.Z) < 10.0f && (Math.Abs(item.position.X - tempPosition.X) < 2.0f))) {
+                            if ((Math.Abs(item.position.Z - tempPosition.Z) < Item.ROADBLOCK_LENGTH && (Math.Abs(item.position.X - tempPosition.X) < Item.ROADBLOCK_WIDTH))) {
                                 return true;
                             }
                         }
