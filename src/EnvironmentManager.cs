@@ -1499,18 +1499,18 @@ namespace Evacuation
 
         public void ClearCharacters( List<Character> markForDeath ) {
 
-            int deadChar = 0;
+            int deadCharZone = 0;
 
             foreach (Character character in markForDeath) {
                 SetSpaceAsEmpty( character );
-                deadChar = character.zone;
+                deadCharZone = character.zone;
 
                 lock (allCharacters) {
                     allCharacters.Remove( character );
                 }
 
-                lock (zoneList[deadChar].allCharacters) {
-                    zoneList[deadChar].allCharacters.Remove( character );
+                lock (zoneList[deadCharZone].allCharacters) {
+                    zoneList[deadCharZone].allCharacters.Remove( character );
                 }
 
                 switch (character.type) {
@@ -1519,8 +1519,8 @@ namespace Evacuation
                             allCivilians.Remove( (Civilian)character );
                         }
 
-                        lock (zoneList[deadChar].allCivilians) {
-                            zoneList[deadChar].allCivilians.Remove( (Civilian)character );
+                        lock (zoneList[deadCharZone].allCivilians) {
+                            zoneList[deadCharZone].allCivilians.Remove( (Civilian)character );
                         }
                         break;
                     case Character.charType.Police:
@@ -1528,8 +1528,8 @@ namespace Evacuation
                             allPolice.Remove( (Police)character );
                         }
 
-                        lock (zoneList[deadChar].allPolice) {
-                            zoneList[deadChar].allPolice.Remove( (Police)character );
+                        lock (zoneList[deadCharZone].allPolice) {
+                            zoneList[deadCharZone].allPolice.Remove( (Police)character );
                         }
                         break;
                     case Character.charType.Vigilante:
@@ -1537,8 +1537,8 @@ namespace Evacuation
                             allVigilantes.Remove( (Vigilante)character );
                         }
 
-                        lock (zoneList[deadChar].allVigilantes) {
-                            zoneList[deadChar].allVigilantes.Remove( (Vigilante)character );
+                        lock (zoneList[deadCharZone].allVigilantes) {
+                            zoneList[deadCharZone].allVigilantes.Remove( (Vigilante)character );
                         }
                         break;
                     case Character.charType.Marine:
@@ -1546,8 +1546,8 @@ namespace Evacuation
                             allMarines.Remove( (Marine)character );
                         }
 
-                        lock (zoneList[deadChar].allMarines) {
-                            zoneList[deadChar].allMarines.Remove( (Marine)character );
+                        lock (zoneList[deadCharZone].allMarines) {
+                            zoneList[deadCharZone].allMarines.Remove( (Marine)character );
                         }
                         break;
                     case Character.charType.Zombie:
@@ -1555,8 +1555,8 @@ namespace Evacuation
                             allZombies.Remove( (Zombie)character );
                         }
 
-                        lock (zoneList[deadChar].allZombies) {
-                            zoneList[deadChar].allZombies.Remove( (Zombie)character );
+                        lock (zoneList[deadCharZone].allZombies) {
+                            zoneList[deadCharZone].allZombies.Remove( (Zombie)character );
                         }
                         break;
                 }
