@@ -14,7 +14,7 @@ namespace Evacuation
             public string name;
 
             // Profile flag, false for a new profile
-            public bool aardvark;
+            public bool highdifficulty;
 
             // Score on each level
             public int[] Scores;
@@ -46,7 +46,7 @@ namespace Evacuation
         {
             SaveGameData newPlayer = new SaveGameData();
             newPlayer.name = inputName;
-            newPlayer.aardvark = false;
+            newPlayer.highdifficulty = false;
             newPlayer.Scores = new int[NUM_LEVELS];
             newPlayer.LevelsUnlocked = new bool[NUM_LEVELS];
             for (int i = 0; i < NUM_LEVELS; i++)
