@@ -313,7 +313,7 @@ namespace Evacuation
             if (health == status.Alive)
             {
                 Matrix tempMatrix = new Matrix();
-                Matrix rotMat = Matrix.CreateFromYawPitchRoll((float)rotation.Y, -MathHelper.PiOver2, (float)rotation.Z);
+                Matrix rotMat = Matrix.CreateFromYawPitchRoll(rotation.Y, -MathHelper.PiOver2, rotation.Z);
 
                 tempMatrix.M11 = scale; // scale X axes
                 tempMatrix.M22 = .04f; // scale Y axes
@@ -330,7 +330,7 @@ namespace Evacuation
         public void LowerHeight()
         {
             Matrix tempMatrix = new Matrix();
-            Matrix rotMat = Matrix.CreateFromYawPitchRoll((float)rotation.Y, -MathHelper.PiOver2, (float)rotation.Z);
+            Matrix rotMat = Matrix.CreateFromYawPitchRoll(rotation.Y, -MathHelper.PiOver2, rotation.Z);
 
             tempMatrix.M11 = scale; // scale X axes
             tempMatrix.M22 = scale; // scale Y axes
@@ -574,7 +574,7 @@ namespace Evacuation
                 float angleDifference = Math.Abs(tempBaa - lookAtMe);
                 if (angleDifference > Math.PI)
                 {
-                    angleDifference = (float)MathHelper.TwoPi-angleDifference;
+                    angleDifference = MathHelper.TwoPi-angleDifference;
                 }
                 // there is not best node yet
                 if (bestNode == null)
@@ -688,7 +688,7 @@ namespace Evacuation
             do
             {
                 tempPosition = position;
-                Matrix rotMat = Matrix.CreateFromYawPitchRoll((float)(sweetRide.rotation.Y + MathHelper.ToRadians((float)NextRand(0, 360))), 0.0f, 0.0f);
+                Matrix rotMat = Matrix.CreateFromYawPitchRoll(sweetRide.rotation.Y + MathHelper.ToRadians((float)NextRand(0, 360)), 0.0f, 0.0f);
                 tempPosition.X += Vector3.Normalize(Vector3.Transform(Vector3.Forward, rotMat)).X * (sweetRide.size + 0.8f);
                 tempPosition.Z += Vector3.Normalize(Vector3.Transform(Vector3.Forward, rotMat)).Z * (sweetRide.size + 0.8f);
                 allGood = environmentManager.WallCollision(tempPosition);
@@ -1247,7 +1247,7 @@ namespace Evacuation
             if (target != null && eating <= 0)
             {
                 // in case its a big pile of meat, ok to just get close to it on its radial distance
-                if (((target.type == Item.invType.PileOfMeat && DistanceToTargetSquared(target.position) < BITE_REACH_SQUARED + (6 * 6) * (float)(target.hitPoints / 3000f))) || DistanceToTargetSquared(target.position) < BITE_REACH_SQUARED)  // excessivly difficult to bite some with the bounding radii not being exact
+                if (((target.type == Item.invType.PileOfMeat && DistanceToTargetSquared(target.position) < BITE_REACH_SQUARED + (6 * 6) * (target.hitPoints / 3000f))) || DistanceToTargetSquared(target.position) < BITE_REACH_SQUARED)  // excessivly difficult to bite some with the bounding radii not being exact
                 {
                     //hit
                     BiteDamage(target, environmentManager);
@@ -1864,7 +1864,7 @@ namespace Evacuation
                 if (weaponFired == true)
                 {
                     Matrix tempMatrix = new Matrix();
-                    Matrix rotMat = Matrix.CreateFromYawPitchRoll((float)rotation.Y, -MathHelper.PiOver2, (float)rotation.Z);
+                    Matrix rotMat = Matrix.CreateFromYawPitchRoll(rotation.Y, -MathHelper.PiOver2, rotation.Z);
                     tempMatrix.M11 = scale; // scale X axes
                     tempMatrix.M22 = scale; // scale Y axes
                     tempMatrix.M33 = scale; // scale Z axes
@@ -1890,7 +1890,7 @@ namespace Evacuation
                 else if (health == status.Dying)
                 {
                     Matrix tempMatrix = new Matrix();
-                    Matrix rotMat = Matrix.CreateFromYawPitchRoll((float)rotation.Y, -MathHelper.PiOver2, (float)rotation.Z);
+                    Matrix rotMat = Matrix.CreateFromYawPitchRoll(rotation.Y, -MathHelper.PiOver2, rotation.Z);
 
                     tempMatrix.M11 = scale; // scale X axes
                     tempMatrix.M22 = scale; // scale Y axes
@@ -1917,7 +1917,7 @@ namespace Evacuation
                 else
                 {
                     Matrix tempMatrix = new Matrix();
-                    Matrix rotMat = Matrix.CreateFromYawPitchRoll((float)rotation.Y, -MathHelper.PiOver2, (float)rotation.Z);
+                    Matrix rotMat = Matrix.CreateFromYawPitchRoll(rotation.Y, -MathHelper.PiOver2, rotation.Z);
 
                     tempMatrix.M11 = scale; // scale X axes
                     tempMatrix.M22 = scale; // scale Y axes
