@@ -568,10 +568,10 @@ namespace Evacuation
                     lookAtMe *= -1;
            
            
-            foreach (Node baa in environmentManager.zoneList[zone].nodes)
+            foreach (Node node in environmentManager.zoneList[zone].nodes)
             {
-                float tempBaa = FindAngleToTarget(baa.position);
-                float angleDifference = Math.Abs(tempBaa - lookAtMe);
+                float nodeAngle = FindAngleToTarget(node.position);
+                float angleDifference = Math.Abs(nodeAngle - lookAtMe);
                 if (angleDifference > Math.PI)
                 {
                     angleDifference = MathHelper.TwoPi-angleDifference;
@@ -579,15 +579,15 @@ namespace Evacuation
                 // there is not best node yet
                 if (bestNode == null)
                 {
-                    bestNode = baa;
-                    bestAngle = tempBaa;
+                    bestNode = node;
+                    bestAngle = nodeAngle;
                     bestAngleDifference = angleDifference;
                 }
                 // better than best
                 else if (angleDifference > bestAngleDifference)
                 {
-                    bestNode = baa;
-                    bestAngle = tempBaa;
+                    bestNode = node;
+                    bestAngle = nodeAngle;
                     bestAngleDifference = angleDifference;
                 }
             }
