@@ -1056,8 +1056,8 @@ namespace Evacuation
                 {
                     Matrix rotMat = Matrix.CreateFromYawPitchRoll(potentialAngle, 0.0f, 0.0f);
                     heading = Vector3.Normalize(Vector3.Transform(Vector3.Forward, rotMat));
-                    testPosition.X = testPosition.X + heading.X * speed * 2;
-                    testPosition.Z = testPosition.Z + heading.Z * speed * 2;
+                    testPosition.X = testPosition.X + heading.X * speed * JOG_MULTIPLIER;
+                    testPosition.Z = testPosition.Z + heading.Z * speed * JOG_MULTIPLIER;
                     collision = CollideWithVehicle(environmentManager, testPosition);
                     if (environmentManager.IsSpaceOccupied(testPosition) || environmentManager.WallCollision(testPosition) || collision != null)
                     {
@@ -1076,8 +1076,8 @@ namespace Evacuation
                 {
                     Matrix rotMat = Matrix.CreateFromYawPitchRoll(potentialAngle, 0.0f, 0.0f);
                     heading = Vector3.Normalize(Vector3.Transform(Vector3.Forward, rotMat));
-                    testPosition.X = testPosition.X + heading.X * speed * 3;
-                    testPosition.Z = testPosition.Z + heading.Z * speed * 3;
+                    testPosition.X = testPosition.X + heading.X * speed * RUN_MULTIPLIER;
+                    testPosition.Z = testPosition.Z + heading.Z * speed * RUN_MULTIPLIER;
                     collision = CollideWithVehicle(environmentManager, testPosition);
                     if (environmentManager.IsSpaceOccupied(testPosition) || environmentManager.WallCollision(testPosition) || collision != null)
                     {
