@@ -99,7 +99,7 @@ namespace Evacuation
                         {
                             for (int u = 0; u < environmentManager.allPCs.Length; u++)
                             {
-                                PC player = (PC)environmentManager.allPCs[u];
+                                PC player = environmentManager.allPCs[u];
                                 if (player != null)
                                 {
                                     // Find out if there's a PC that blows a bullhorn
@@ -196,7 +196,7 @@ namespace Evacuation
                             {
                                 for (int u = 0; u < environmentManager.allPCs.Length; u++)
                                 {
-                                    PC player = (PC)environmentManager.allPCs[u];
+                                    PC player = environmentManager.allPCs[u];
                                     if (player != null)
                                     {
                                         double distanceToPCSquared = DistanceToTargetSquared(player.position);
