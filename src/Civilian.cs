@@ -200,7 +200,7 @@ namespace Evacuation
                                     if (player != null)
                                     {
                                         double distanceToPCSquared = DistanceToTargetSquared(player.position);
-                                        if (distanceToPCSquared <= 9)
+                                        if (distanceToPCSquared <= YELLING_RANGE_SQUARED)
                                         {
                                             
                                             awareness = awarenessLevel.Escape;
