@@ -28,7 +28,7 @@ namespace Evacuation
             firingArc = 20;
             accuracy = 60;
 
-            heightOffset = 0f + (float)(Game1.r.Next(0, 100) * 0.005f);
+            heightOffset = 0f + (Game1.r.Next(0, 100) * 0.005f);
         }
         /// <summary>
         /// Update yourself and your surroundings.

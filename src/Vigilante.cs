@@ -27,7 +27,7 @@ namespace Evacuation
             damage = 1;
             firingArc = 20; //actual firing arc * 2
             accuracy = 10; //for vigilantes, fo 70 for cops
-            heightOffset = -0.9f + (float)((float)(Game1.r.Next(0,100)) * 0.005f);
+            heightOffset = -0.9f + ((float)(Game1.r.Next(0,100)) * 0.005f);
         }
 
         /// <summary>

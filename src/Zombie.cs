@@ -41,7 +41,7 @@ namespace Evacuation
             sightRangeSquared = 4900;
             hitPoints = 1;
             damage = 1;
-            heightOffset = 3.0f + (float)((float)(Game1.r.Next(0,100)) * 0.005f);
+            heightOffset = 3.0f + ((float)(Game1.r.Next(0,100)) * 0.005f);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Evacuation
             tempPosition = former.tempPosition;
             position = former.position;
             rotation = former.rotation;
-            heightOffset = 3.0f + (float)((float)(Game1.r.Next(0,100)) * 0.005f);
+            heightOffset = 3.0f + ((float)(Game1.r.Next(0,100)) * 0.005f);
         }
 
         /// <summary>
