@@ -25,8 +25,8 @@ namespace Evacuation
             sightRangeSquared = 10000;
 			hitPoints = 1;
 			damage = 1;
-            firingArc = 20;
-            accuracy = 60;
+            firingArc = POLICE_FIRING_ARC;
+            accuracy = POLICE_ACCURACY;
 
             heightOffset = 0f + (Game1.r.Next(0, 100) * 0.005f);
         }
@@ -89,7 +89,7 @@ namespace Evacuation
                     if (closestTarget != null)
                     {
                         awareness = awarenessLevel.Panic;
-                        caution = 300;
+                        caution = CAUTION_TIMER;
 
                         PathfindToTarget(closestTarget, environmentManager);
 
@@ -111,12 +111,12 @@ namespace Evacuation
                             movement = movementMode.Run;
                         }
                         //backpedal, shoot, etc
-                        else if (closestTargetDistanceSquared <= 225)
+                        else if (closestTargetDistanceSquared <= POLICE_BACKPEDDLE_RANGE_SQUARED)
                         {
                             movement = movementMode.Backpeddle;
                             firing = 1;
                         }
-                        else if (closestTargetDistanceSquared <= 400)
+                        else if (closestTargetDistanceSquared <= POLICE_FIRE_RANGE_SQUARED)
                         {
                             movement = movementMode.Stop;
                             firing = 1;
@@ -321,7 +321,7 @@ namespace Evacuation
                     sound.Play();
 
                     weaponFired = true;
-                    gunCooldown = 30; //1/2 second
+                    gunCooldown = POLICE_RATE_OF_FIRE; //1/2 second
 
                     //accuracy, etc
                     int randomValue = Character.NextRand(0, 100);
@@ -336,7 +336,7 @@ namespace Evacuation
                             closestTarget = null;
 
                             //Increase accuracy after a kill
-                            if (accuracy < 90)
+                            if (accuracy < POLICE_MAX_ACCURACY)
                             {
                                 accuracy += 1;
                             }
