@@ -23,8 +23,8 @@ namespace Evacuation
             sightRangeSquared = 14000;
             hitPoints = 1;
             damage = 3;
-            firingArc = 10;
-            accuracy = 70;
+            firingArc = MARINE_FIRING_ARC;
+            accuracy = MARINE_ACCURACY;
             heightOffset = -0.9f + (Game1.r.Next(0, 100) * 0.0049f);
 
         }
@@ -85,12 +85,12 @@ namespace Evacuation
                             {
                                 movement = movementMode.Run;
                             }
-                            else if (closestTargetDistanceSquared <= 900) // too close, back up!
+                            else if (closestTargetDistanceSquared <= MARINE_BACKPEDDLE_RANGE_SQUARED) // too close, back up!
                             {
                                 movement = movementMode.Backpeddle;
                                 firing = 1; //fire
                             }
-                            else if (closestTargetDistanceSquared <= 1600)// otherwise good to go, let off the gas
+                            else if (closestTargetDistanceSquared <= MARINE_FIRE_RANGE_SQUARED)// otherwise good to go, let off the gas
                             {
                                 movement = movementMode.Stop;
                                 firing = 1; //fire
@@ -121,7 +121,7 @@ namespace Evacuation
                     {
                         // seek target
                         Seek(closestTarget.position);
-                        if (closestTargetDistanceSquared <= 1600)
+                        if (closestTargetDistanceSquared <= MARINE_FIRE_RANGE_SQUARED)
                         {
                             firing = 1; //fire
                         }
@@ -164,7 +164,7 @@ namespace Evacuation
                 {
                     Cue gunshot = environmentManager.sounds.GetCue("gunshot_marine");
                     gunshot.Play();
-                    gunCooldown = 15;
+                    gunCooldown = MARINE_RATE_OF_FIRE;
                     weaponFired = true;
 
                     // do check to see if the target even gets hit, based on accuracy
@@ -177,7 +177,7 @@ namespace Evacuation
                         {
                             // target died, so let it be known that we have no target
                             closestTarget = null;
-                            if (accuracy < 90)
+                            if (accuracy < MARINE_MAX_ACCURACY)
                             {
                                 accuracy++;
                             }
