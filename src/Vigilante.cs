@@ -25,8 +25,8 @@ namespace Evacuation
             sightRangeSquared = 8000;
             hitPoints = 1;
             damage = 1;
-            firingArc = 20; //actual firing arc * 2
-            accuracy = 10; //for vigilantes, fo 70 for cops
+            firingArc = VIGILANTE_FIRING_ARC; //actual firing arc * 2
+            accuracy = VIGILANTE_ACCURACY; //for vigilantes, fo 70 for cops
             heightOffset = -0.9f + ((float)(Game1.r.Next(0,100)) * 0.005f);
         }
 
@@ -82,7 +82,7 @@ namespace Evacuation
                     if (closestTarget != null)
                     {
                         awareness = awarenessLevel.Panic;
-                        caution = 300;
+                        caution = CAUTION_TIMER;
                         PathfindToTarget(closestTarget, environmentManager);
                         Vector3 dirRelGoal = closestTarget.position - position;
                         dirRelGoal = Vector3.Normalize(dirRelGoal);
@@ -94,7 +94,7 @@ namespace Evacuation
                             rotationDistance = -(MathHelper.TwoPi - rotationDistance);
 
                         //too close
-                        if (closestTargetDistanceSquared <= 100 && accuracy == 10)
+                        if (closestTargetDistanceSquared <= 100 && accuracy == VIGILANTE_ACCURACY)
                         {
                             movement = movementMode.Run;
                             Avoid(closestTarget.position);
@@ -105,13 +105,13 @@ namespace Evacuation
                             movement = movementMode.Run;
                         }
                         //Point Blank Range
-                        else if (closestTargetDistanceSquared <= 100)
+                        else if (closestTargetDistanceSquared <= VIGILANTE_BACKPEDDLE_RANGE_SQUARED)
                         {
                             movement = movementMode.Backpeddle;
                             firing = 1;
                         }
                         //weapon Range
-                        else if (closestTargetDistanceSquared <= 360)
+                        else if (closestTargetDistanceSquared <= VIGILANTE_FIRE_RANGE_SQUARED)
                         {
                             movement = movementMode.Stop;
                             firing = 1;
@@ -165,7 +165,7 @@ namespace Evacuation
                     Cue cop_gunshot;
                     cop_gunshot = environmentManager.sounds.GetCue("gunshot_vigilante");
                     cop_gunshot.Play();
-                    gunCooldown = 30;
+                    gunCooldown = VIGILANTE_RATE_OF_FIRE;
                     weaponFired = true;
                     int r = NextRand(0, 100);
                     if (r < accuracy)
@@ -175,7 +175,7 @@ namespace Evacuation
                         if (closestTarget.CheckIfDead(environmentManager))
                         {
                             closestTarget = null;
-                            if (accuracy < 70)
+                            if (accuracy < VIGILANTE_MAX_ACCURACY)
                             {
                                 accuracy++;
                             }
