@@ -43,10 +43,10 @@ namespace Evacuation
             sightRangeSquared = 10000;
             hitPoints = 1;
             damage = 1;
-            inventory = new Item[4];
+            inventory = new Item[INVENTORY_SIZE];
             name = "PC" + Convert.ToString(i + 1);
-            firingArc = 20;
-            accuracy = 70;
+            firingArc = PC_FIRING_ARC;
+            accuracy = PC_ACCURACY;
             heightOffset = 3.6f + Game1.r.Next(0, 100) * 0.005f; //just to prevent Z-fighting
         }
 
@@ -416,7 +416,7 @@ namespace Evacuation
 
             if (Math.Abs(rotationDistance) < MathHelper.ToRadians(firingArc) && gunCooldown <= 0 && (zone == closestTarget.zone || isInRange))
             {
-                gunCooldown = 20;
+                gunCooldown = PC_RATE_OF_FIRE;
 
                 int rand = NextRand(0, 100); //number between 0-99
 
