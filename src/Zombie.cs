@@ -270,12 +270,12 @@ namespace Evacuation
                 if (imperativeFound)
                 {
                     if (closestItem != null && closestItem.type == Item.invType.PileOfMeat &&
-                        DistanceToTargetSquared(closestItem.position) < 4 +
+                        DistanceToTargetSquared(closestItem.position) < BITE_REACH_SQUARED +
                         36.0f * (closestItem.hitPoints / 3000.0f))
                     {
                         movement = movementMode.Stop;
                     }
-                    else if (closestItem != null && DistanceToTargetSquared(closestItem.position) < 4.0)
+                    else if (closestItem != null && DistanceToTargetSquared(closestItem.position) < BITE_REACH_SQUARED)
                     {
                         movement = movementMode.Stop;
                     }
