@@ -788,7 +788,7 @@ namespace Evacuation
 				if (environmentManager.humansKilledByCar >= 50) {
 					newCommendations[1] = true;
 				}
-				if (environmentManager.agentsDead >= CULLING_FEATHER) {
+				if (environmentManager.agentsDead >= 10) {
 					newCommendations[3] = true;
 				}
 				if (environmentManager.agentsDead == 0 && evacuated >= 100) {
@@ -807,7 +807,7 @@ namespace Evacuation
 					newCommendations[9] = true;
 				}
 				if (environmentManager.killedWithABarrier) {
-					newCommendations[CULLING_FEATHER] = true;
+					newCommendations[10] = true;
 				}
 				if (environmentManager.humansKilledByIceCreamTruck >= 20) {
 					newCommendations[7] = true;
