@@ -780,52 +780,52 @@ namespace Evacuation
 		public virtual void GameCleanup() {
 			if (levelIndex > 0 && environmentManager != null) {
 				if (evacuated >= levelDataList.levelDatabase[levelIndex - 1].population) {
-					newCommendations[0] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.GuardianAngel] = true;
 				}
 				if (environmentManager.zombiesKilledByCar >= 50) {
-					newCommendations[2] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Roadkill] = true;
 				}
 				if (environmentManager.humansKilledByCar >= 50) {
-					newCommendations[1] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.InsaneDriver] = true;
 				}
 				if (environmentManager.agentsDead >= 10) {
-					newCommendations[3] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Expendable] = true;
 				}
 				if (environmentManager.agentsDead == 0 && evacuated >= 100) {
-					newCommendations[19] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.NoOneExpendable] = true;
 				}
 				if (environmentManager.mostHumansKilledByShockwave >= 50) {
-					newCommendations[8] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Traitor] = true;
 				}
 				if (environmentManager.mostZomibesKilledByShockwave >= 20) {
-					newCommendations[4] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Kaboom] = true;
 				}
 				if (environmentManager.mostZombiesKilledBySuperShockwave >= 50) {
-					newCommendations[5] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Nuked] = true;
 				}
 				if (environmentManager.humansKilledByTurrets >= 30) {
-					newCommendations[9] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.PoorPlanning] = true;
 				}
 				if (environmentManager.killedWithABarrier) {
-					newCommendations[10] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Squish] = true;
 				}
 				if (environmentManager.humansKilledByIceCreamTruck >= 20) {
-					newCommendations[7] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.WeAllScream] = true;
 				}
 				if (environmentManager.tenMeatpiles) {
-					newCommendations[6] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Meatlover] = true;
 				}
 				if (environmentManager.zombiesDead >= 300) {
-					newCommendations[11] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Soldier] = true;
 				}
 				if (environmentManager.humansDead >= 500) {
-					newCommendations[12] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Catastrophe] = true;
 				}
 				if (environmentManager.peopleCured >= 30) {
-					newCommendations[14] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.MiracleWorker] = true;
 				}
 				if (levelIndex == 12 && evacuated >= 500 && currentPlayer.highdifficulty) {
-					newCommendations[16] = true;
+					newCommendations[(int)Game1.SaveGameData.CommendationsList.Grit] = true;
 				}
 			}
 			allSounds.Stop(AudioStopOptions.AsAuthored);
