@@ -756,7 +756,7 @@ namespace Evacuation
         {
             if (environmentManager.evacZones.Count <= 0)
             {
-                changeStateTo = 6;
+                changeStateTo = (int)Game1.ChangeGameStateTo.Victory;
                 return true;
             }
             else if (environmentManager.allCivilians.Count < 1)
@@ -767,7 +767,7 @@ namespace Evacuation
 					}
 				}
 
-				changeStateTo = 6;
+				changeStateTo = (int)Game1.ChangeGameStateTo.Victory;
 
                 return true;
             }
@@ -986,7 +986,7 @@ namespace Evacuation
 							}
 							if (gamePadState.Buttons.A == ButtonState.Pressed &&
 								previousState.Buttons.A != ButtonState.Pressed) {
-								changeStateTo = 1;
+								changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
 							}
 						}
 						else if (pMode == PauseMode.WithdrawalConfirmation) {
@@ -996,7 +996,7 @@ namespace Evacuation
 							}
 							if (gamePadState.Buttons.A == ButtonState.Pressed &&
 								previousState.Buttons.A != ButtonState.Pressed) {
-								changeStateTo = 6;
+								changeStateTo = (int)Game1.ChangeGameStateTo.Victory;
 							}
 						}
 						else if (pMode == PauseMode.RestartConfirmation) {
@@ -1011,43 +1011,43 @@ namespace Evacuation
 									case -1:
 										break;
 									case 1:
-										changeStateTo = 12;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayNewEsterbrook;
 										break;
 									case 4:
-										changeStateTo = 13;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayPladimo;
 										break;
 									case 3:
-										changeStateTo = 14;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayQiZhang;
 										break;
 									case 2:
-										changeStateTo = 15;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlaySundale;
 										break;
 									case 9:
-										changeStateTo = 16;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayClarkstown;
 										break;
 									case 12:
-										changeStateTo = 17;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayNatoba;
 										break;
 									case 6:
-										changeStateTo = 18;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayEspea;
 										break;
 									case 5:
-										changeStateTo = 19;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayTritan;
 										break;
 									case 8:
-										changeStateTo = 20;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayAquilis;
 										break;
 									case 7:
-										changeStateTo = 21;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayLanden;
 										break;
 									case 10:
-										changeStateTo = 22;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayTheris;
 										break;
 									case 11:
-										changeStateTo = 23;
+										changeStateTo = (int)Game1.ChangeGameStateTo.PlayKanagoji;
 										break;
 									default:
-										changeStateTo = 1; //default to main menu
+										changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu; //default to main menu
 										break;
 								}
 							}
