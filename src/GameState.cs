@@ -567,9 +567,9 @@ namespace Evacuation
 
 					if (activePC != null) {
 						foreach (Item item in environmentManager.suppliesForPickup) {
-							for (int pickupClosestPCWithinRange = 0; pickupClosestPCWithinRange < 4; pickupClosestPCWithinRange++) {
-								if (environmentManager.allPCs[pickupClosestPCWithinRange].DistanceToTargetSquared(item.position) < item.rangeSquared) {
-									if (item.PickUpItem(environmentManager.allPCs[pickupClosestPCWithinRange], environmentManager, itemSet)) {
+							for (int i = 0; i < 4; i++) {
+								if (environmentManager.allPCs[i].DistanceToTargetSquared(item.position) < item.rangeSquared) {
+									if (item.PickUpItem(environmentManager.allPCs[i], environmentManager, itemSet)) {
 										itemsToRemove.Add(item);
 										break;
 									}
