@@ -399,7 +399,7 @@ namespace Evacuation
            
 
             //Tutarial Level specific code
-            bool allInventoriesEmpty = false;
+            bool keepWaiting = false;
            
               
           
@@ -494,11 +494,11 @@ namespace Evacuation
                             {
                                 if (c.awareness == Character.awarenessLevel.Clueless)
                                 {
-                                    allInventoriesEmpty = true;
+                                    keepWaiting = true;
                                     break;
                                 }
                             }
-                            if (!allInventoriesEmpty)
+                            if (!keepWaiting)
                             {
                                 eventDelay = 60;
                             }
@@ -590,17 +590,17 @@ namespace Evacuation
                     case (int)stage.FindResidences:
                         if (eventDelay == -1)
                         {
-                            allInventoriesEmpty = true;
+                            keepWaiting = true;
                             foreach (Building b in environmentManager.allBuildings)
                             {
                                 
                                 if (b.awareness == Building.awarenessLevel.Escape)
                                 {
-                                    allInventoriesEmpty = false;
+                                    keepWaiting = false;
                                     break;
                                 }
                             }
-                            if (!allInventoriesEmpty)
+                            if (!keepWaiting)
                             {
                                 eventDelay = 20;
                             }
