@@ -107,10 +107,10 @@ namespace Evacuation
             
 
 
-            minXBound = (int)((float)minXBound * (float)worldScale);
-            maxXBound = (int)((float)maxXBound * (float)worldScale);
-            minZBound = (int)((float)minZBound * (float)worldScale);
-            maxZBound = (int)((float)maxZBound * (float)worldScale);
+            minXBound = (int)(minXBound * worldScale);
+            maxXBound = (int)(maxXBound * worldScale);
+            minZBound = (int)(minZBound * worldScale);
+            maxZBound = (int)(maxZBound * worldScale);
 
             SetAllowedItems();
             environmentManager = new EnvironmentManager();
