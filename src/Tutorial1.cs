@@ -722,9 +722,9 @@ namespace Evacuation
 
 
 
-                for (int k = 0; k < 3; k++)
+                for (int k = 0; k < NUM_PARALLEL_TASKS; k++)
                 {
-                    List<Civilian> filteredCivilians = new List<Civilian>(environmentManager.EveryNthCivilian(k, 3));
+                    List<Civilian> filteredCivilians = new List<Civilian>(environmentManager.EveryNthCivilian(k, NUM_PARALLEL_TASKS));
                     UpdateCivilians(filteredCivilians, gameTime);
                 }
 
@@ -755,9 +755,9 @@ namespace Evacuation
 
 
 
-                for (int k = 0; k < 3; k++)
+                for (int k = 0; k < NUM_PARALLEL_TASKS; k++)
                 {
-                    List<Zombie> filteredZombies = new List<Zombie>(environmentManager.EveryNthZombie(k, 3));
+                    List<Zombie> filteredZombies = new List<Zombie>(environmentManager.EveryNthZombie(k, NUM_PARALLEL_TASKS));
                     UpdateZombies(filteredZombies, gameTime);
                 }
 
