@@ -693,7 +693,7 @@ namespace Evacuation
 
                         if (environmentManager.currentPopUp == null)
                         {
-                            changeStateTo = 1;
+                            changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
 
                         }
                         break;
@@ -701,7 +701,7 @@ namespace Evacuation
 
                         if (environmentManager.currentPopUp == null)
                         {
-                            changeStateTo = 1;
+                            changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
 
                         }
                         break;
@@ -996,13 +996,13 @@ namespace Evacuation
                         {
                             Cue validationSound = soundBank.GetCue("menu_validate");
                             validationSound.Play();
-                            changeStateTo = 1;
+                            changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
                         }
                         if (gamePadState.Buttons.X == ButtonState.Pressed && previousState.Buttons.X != ButtonState.Pressed)
                         {
                             Cue validationSound = soundBank.GetCue("menu_validate");
                             validationSound.Play();
-                            changeStateTo = 1;
+                            changeStateTo = (int)Game1.ChangeGameStateTo.MainMenu;
                         }
                         if (gamePadState.Buttons.A == ButtonState.Pressed && previousState.Buttons.A != ButtonState.Pressed)
                         {
