@@ -74,7 +74,7 @@ namespace Evacuation
             allowedItems[(int)Item.invType.ItemTeleporter] = false;
             allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
             allowedItems[(int)Item.invType.RateOfFireBooster] = false;
-            allowedItems[17] = false;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = false;
         }
     }
 }
