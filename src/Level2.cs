@@ -62,28 +62,28 @@ namespace Evacuation
         {
             base.SetAllowedItems();
 
-            allowedItems[13] = true; //Auto Turret
-            allowedItems[9] = true; //Concussive
-            allowedItems[4] = true; //Defensive Grenade
-            allowedItems[15] = false; //Firebomb
-            allowedItems[0] = true; //Land Mine
-            allowedItems[1] = true; //Napalm
-            allowedItems[7] = true; //Satchel
-            allowedItems[11] = true; //Transmitter
-            allowedItems[5] = true; //Vulnerability Grenade
-            allowedItems[14] = true; //Mortar
-            allowedItems[10] = false; //Light Beacon
-            allowedItems[2] = true; //Smokescreen
-            allowedItems[8] = true; //Concentration
-            allowedItems[12] = true; //Expansion
-            allowedItems[3] = true; //Infectables
-            allowedItems[16] = true; //MG Crew
-            allowedItems[6] = true; //Reinforcements
-            allowedItems[19] = true; //Soldiers
-            allowedItems[18] = true; //Marines
-            allowedItems[20] = true; //Airstrike
-            allowedItems[21] = true; //NPN Missile Strike
-            allowedItems[17] = true; //Crop Circle
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = true;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = true;
+            allowedItems[(int)Item.invType.RoadBlock] = false;
+            allowedItems[(int)Item.invType.Shockwave] = true;
+            allowedItems[(int)Item.invType.SpeedBoost] = true;
+            allowedItems[(int)Item.invType.Stealth] = true;
+            allowedItems[(int)Item.invType.SuperShockwave] = true;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
+            allowedItems[(int)Item.invType.RepulsionField] = true;
+            allowedItems[(int)Item.invType.ItemTeleporter] = true;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = true;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = true;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = true;
         }
     }
 }

@@ -39,28 +39,28 @@ namespace Evacuation
         {
             base.SetAllowedItems();
 
-            allowedItems[13] = true;  //SWORD
-            allowedItems[9] = false;   //Decoy
-            allowedItems[4] = true;   //Speedboost
-            allowedItems[15] = false; //LightField
-            allowedItems[0] = true;   //Chainsaw
-            allowedItems[1] = true;   //MachineGun
-            allowedItems[7] = false;  //Bomb
-            allowedItems[11] = true;  //HumanSpeedBooster
-            allowedItems[5] = true;   //PepperSpray
-            allowedItems[14] = true;  //RadioBeacon
-            allowedItems[10] = true;  //LightTurret
-            allowedItems[2] = true;   //PoisonBomb
-            allowedItems[8] = true;  //ChainMine
-            allowedItems[12] = true; //Repulsion Field
-            allowedItems[3] = false;  //Flamethrower
-            allowedItems[16] = true;  //SelfDefenseCannon
-            allowedItems[6] = false;  //RoadBlock
-            allowedItems[19] = true;  //HazardBarrier
-            allowedItems[18] = false; //PortableHazardField
-            allowedItems[20] = false; //SpeedImproveKit
-            allowedItems[21] = false; //BandAid
-            allowedItems[17] = true; //RateOfFireBooster
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = false;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = true;
+            allowedItems[(int)Item.invType.RoadBlock] = true;
+            allowedItems[(int)Item.invType.Shockwave] = true;
+            allowedItems[(int)Item.invType.SpeedBoost] = true;
+            allowedItems[(int)Item.invType.Stealth] = true;
+            allowedItems[(int)Item.invType.SuperShockwave] = false;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = false;
+            allowedItems[(int)Item.invType.RepulsionField] = true;
+            allowedItems[(int)Item.invType.ItemTeleporter] = false;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = false;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = true;
         }
     }
 }
