@@ -48,28 +48,28 @@ namespace Evacuation
         {
             base.SetAllowedItems();
 
-            allowedItems[13] = true; // LOCATION OF FUEL ITEM IN THE ALLOWEDITEMS LIST
-            allowedItems[9] = false;
-            allowedItems[4] = true;
-            allowedItems[15] = false;
-            allowedItems[0] = true;
-            allowedItems[1] = true;
-            allowedItems[7] = true;
-            allowedItems[11] = true;
-            allowedItems[5] = true;
-            allowedItems[14] = true;
-            allowedItems[10] = true;
-            allowedItems[2] = true;
-            allowedItems[8] = false;
-            allowedItems[12] = true;
-            allowedItems[3] = false;
-            allowedItems[16] = true;
-            allowedItems[6] = true;
-            allowedItems[19] = false;
-            allowedItems[18] = false;
-            allowedItems[20] = false;
-            allowedItems[21] = false;
-            allowedItems[17] = false;
+            allowedItems[(int)Item.invType.BagOfGuns] = true;
+            allowedItems[(int)Item.invType.Barrier] = false;
+            allowedItems[(int)Item.invType.Bullhorn] = true;
+            allowedItems[(int)Item.invType.Catalyst] = false;
+            allowedItems[(int)Item.invType.Empty] = true;
+            allowedItems[(int)Item.invType.ItemPickup] = true;
+            allowedItems[(int)Item.invType.LightTurret] = true;
+            allowedItems[(int)Item.invType.PileOfMeat] = true;
+            allowedItems[(int)Item.invType.PoliceCaller] = true;
+            allowedItems[(int)Item.invType.Reinforcements] = true;
+            allowedItems[(int)Item.invType.RoadBlock] = true;
+            allowedItems[(int)Item.invType.Shockwave] = true;
+            allowedItems[(int)Item.invType.SpeedBoost] = false;
+            allowedItems[(int)Item.invType.Stealth] = true;
+            allowedItems[(int)Item.invType.SuperShockwave] = false;
+            allowedItems[(int)Item.invType.TheCure] = true;
+            allowedItems[(int)Item.invType.ZombieOff] = true;
+            allowedItems[(int)Item.invType.RepulsionField] = false;
+            allowedItems[(int)Item.invType.ItemTeleporter] = false;
+            allowedItems[(int)Item.invType.HumanSpeedBooster] = false;
+            allowedItems[(int)Item.invType.RateOfFireBooster] = false;
+            allowedItems[(int)Item.invType.SelfDefenseCannon] = false;
         }
     }
 }
