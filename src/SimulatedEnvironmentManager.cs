@@ -44,7 +44,7 @@ namespace Evacuation
                 {
                     SimulatedCharacter c = new SimulatedCharacter();
 
-                    int charType = Game1.r.Next(0, MAX_SIMULATION_OBJECTS);
+                    int charType = Game1.r.Next(0, 10);
                     int borderIndex = Game1.r.Next(0, 4);
                     if (charType == 0)
                     {
